@@ -1,0 +1,6 @@
+using UnityEngine;
+
+[CreateAssetMenu(menuName = "Deals/CharacterBundleDeal")]
+public class CharacterBundleDeal : DealBase
+{
+}

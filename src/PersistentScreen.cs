@@ -1,0 +1,6 @@
+using UnityEngine;
+using UnityEngine.UI.Extensions;
+
+public class PersistentScreen : SimpleMenu<PersistentScreen>
+{
+}

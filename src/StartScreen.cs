@@ -1,0 +1,14 @@
+using UnityEngine;
+using UnityEngine.UI.Extensions;
+
+public class StartScreen : SimpleMenu<StartScreen>
+{
+	private void Start()
+	{
+		MainMenuScreen.Show();
+	}
+
+	private void Update()
+	{
+	}
+}
