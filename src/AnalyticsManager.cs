@@ -4,8 +4,8 @@ using UnityEngine;
 using UnityEngine.Analytics;
 
 /// <summary>
-/// Central point for analytics events. Several event methods have no body, so only the methods that
-/// call Analytics.CustomEvent send anything.
+/// Central point for analytics events. Each method whose event name is declared below sends that
+/// event through Analytics.CustomEvent; the methods without a name of their own send nothing.
 /// </summary>
 public class AnalyticsManager : Singleton<AnalyticsManager> {
     public const string FIRSTSTART_APP = "Launch first time";
@@ -68,23 +68,26 @@ public class AnalyticsManager : Singleton<AnalyticsManager> {
 
     #region First time started app
     public void FirstStartEvent() {
-
+        Analytics.CustomEvent(FIRSTSTART_APP);
     }
     #endregion
 
     #region Start app
     public void StartAppEvent() {
+        Analytics.CustomEvent(START_APP);
     }
     #endregion
 
     #region Close app
     public void CloseAppEvent() {
+        Analytics.CustomEvent(CLOSE_APP);
     }
     #endregion
 
     #region Start game event
     public void GameStartEvent(GameStartEventParams start_game_params) {
         Dictionary<string, object> param = start_game_params.AsDict();
+        Analytics.CustomEvent(GAME_START_EVENT, param);
     }
     #endregion 
 
@@ -106,6 +109,7 @@ public class AnalyticsManager : Singleton<AnalyticsManager> {
 
     #region Games finished event
     public void GamesFinishedEvent(int count) {
+        Analytics.CustomEvent(string.Format(GAMES_FINISHED_COUNT_EVENT, count));
     }
     #endregion
 
@@ -153,19 +157,28 @@ public class AnalyticsManager : Singleton<AnalyticsManager> {
             return;
         }
         CustomPlayerPrefs.SetBool("notification_status_sent", true, true);
+        Dictionary<string, object> param = new Dictionary<string, object> {
+            { "status", status }
+        };
+        Analytics.CustomEvent(PUSH_NOTIFICATION_STATUS, param);
     }
     
     public void NotificationOpen(string type) {
+        Dictionary<string, object> param = new Dictionary<string, object> {
+            { "type", type }
+        };
+        Analytics.CustomEvent(NOTIFICATION_OPEN_EVENT, param);
     }
 
     public void RateApp() {
+        Analytics.CustomEvent(RATE_APP_EVENT);
     }
 
     #endregion
 
     #region Tutorial started event
     public void TutorialStartedEvent(int step = 1) {
-
+        Analytics.CustomEvent(string.Format(TUTORIAL_STARTED, step));
     }
     #endregion
 

@@ -457,7 +457,7 @@ public class GameManager : Singleton<GameManager>
         {
             Config.Shop.ClearDoubleGoldBattles();
             GameObject popup = ShowPopup("DoubleGoldPopup");
-            DoubleGoldPopup cmp = popup.GetComponent<DoubleGoldPopup>();
+            RemoveAdsPopup cmp = popup.GetComponent<RemoveAdsPopup>();
             cmp.ShowPopup();
         } else
         {

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public static class ApplicationPlatform
+{
+    public static bool IsEditor()
+    {
+        return Application.isEditor;
+    }
+}

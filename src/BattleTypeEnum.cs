@@ -1,0 +1,9 @@
+public enum BattleTypeEnum
+{
+    Battle,
+    Tutorial,
+    Ducks,
+    Boxes,
+    OnlinePVP,
+    Tournament
+}

@@ -1,0 +1,5 @@
+public enum DuckMovement
+{
+    Linear,
+    Sine
+}

@@ -1,0 +1,57 @@
+// Stand-in for the UnityEngine.UI.Extensions menu system: screens opened from MenuManager's prefabs, on a stack.
+
+namespace UnityEngine.UI.Extensions
+{
+    public abstract class Menu : MonoBehaviour
+    {
+        // Called on the top menu when the back key is pressed.
+        public abstract void OnBackPressed();
+
+        public Canvas GetCanvas()
+        {
+            return GetComponent<Canvas>();
+        }
+    }
+
+    public abstract class Menu<T> : Menu where T : Menu<T>
+    {
+        public static T Instance { get; private set; }
+
+        protected virtual void Awake()
+        {
+            Instance = (T)this;
+        }
+
+        protected virtual void OnDestroy()
+        {
+            Instance = null;
+        }
+
+        // stand-in: filled in later (MenuManager opens and closes menus by class name)
+        protected static void Open()
+        {
+        }
+
+        protected static void Close()
+        {
+        }
+
+        public override void OnBackPressed()
+        {
+            Close();
+        }
+    }
+
+    public abstract class SimpleMenu<T> : Menu<T> where T : SimpleMenu<T>
+    {
+        public static void Show()
+        {
+            Open();
+        }
+
+        public static void Hide()
+        {
+            Close();
+        }
+    }
+}

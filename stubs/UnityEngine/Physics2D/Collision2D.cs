@@ -1,0 +1,28 @@
+// Stand-in for UnityEngine.Collision2D and ContactPoint2D: what OnCollisionEnter2D receives.
+namespace UnityEngine
+{
+    public class Collision2D
+    {
+        // The other object's collider.
+        public Collider2D collider { get; internal set; }
+
+        // This object's own collider.
+        public Collider2D otherCollider { get; internal set; }
+
+        public GameObject gameObject
+        {
+            get { return collider != null ? collider.gameObject : null; }
+        }
+
+        public Vector2 relativeVelocity { get; internal set; }
+
+        public ContactPoint2D[] contacts { get; internal set; }
+    }
+
+    public struct ContactPoint2D
+    {
+        public Vector2 point { get; internal set; }
+
+        public Vector2 normal { get; internal set; }
+    }
+}
