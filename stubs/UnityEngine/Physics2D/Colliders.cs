@@ -4,16 +4,45 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public Vector2 offset { get; set; }
+
+        // The outline in world space from the Transform's position and lossyScale; null for none.
+        internal Shape2D WorldShape()
+        {
+            Vector3 scale = transform.lossyScale;
+            Vector2 position = transform.position, s = new Vector2(scale.x, scale.y);
+            return WorldShape(position + Scaled(offset, s), s);
+        }
+
+        internal virtual Shape2D WorldShape(Vector2 center, Vector2 scale)
+        {
+            return null;
+        }
+
+        internal static Vector2 Scaled(Vector2 v, Vector2 scale)
+        {
+            return new Vector2(v.x * scale.x, v.y * scale.y);
+        }
     }
 
     public sealed class CircleCollider2D : Collider2D
     {
         public float radius { get; set; } = 0.5f;
+
+        internal override Shape2D WorldShape(Vector2 center, Vector2 scale)
+        {
+            return new Shape2D(center, radius * Mathf.Max(Mathf.Abs(scale.x), Mathf.Abs(scale.y)));
+        }
     }
 
     public sealed class BoxCollider2D : Collider2D
     {
         public Vector2 size { get; set; } = new Vector2(1f, 1f);
+
+        internal override Shape2D WorldShape(Vector2 center, Vector2 scale)
+        {
+            Vector2 h = Scaled(size, scale) / 2f;
+            return new Shape2D(new[] { center - h, center + new Vector2(h.x, -h.y), center + h, center + new Vector2(-h.x, h.y) });
+        }
     }
 
     public sealed class PolygonCollider2D : Collider2D
@@ -26,8 +55,19 @@ namespace UnityEngine
             if (index == 0)
                 this.points = points;
         }
+
+        internal override Shape2D WorldShape(Vector2 center, Vector2 scale)
+        {
+            if (points.Length < 3)
+                return null;
+            var world = new Vector2[points.Length];
+            for (int i = 0; i < world.Length; i++)
+                world[i] = center + Scaled(points[i], scale);
+            return new Shape2D(world);
+        }
     }
 
+    // Not simulated: nothing in the game gives one a shape.
     public sealed class EdgeCollider2D : Collider2D
     {
         public Vector2[] points { get; set; } = new Vector2[0];

@@ -9,9 +9,18 @@ namespace UnityEngine
         // This object's own collider.
         public Collider2D otherCollider { get; internal set; }
 
+        // The other collider's body; null for a static one.
+        public Rigidbody2D rigidbody { get; internal set; }
+
+        // As in Unity: the other body's object, else the other collider's.
         public GameObject gameObject
         {
-            get { return collider != null ? collider.gameObject : null; }
+            get { return rigidbody != null ? rigidbody.gameObject : collider != null ? collider.gameObject : null; }
+        }
+
+        public Transform transform
+        {
+            get { return gameObject != null ? gameObject.transform : null; }
         }
 
         public Vector2 relativeVelocity { get; internal set; }
