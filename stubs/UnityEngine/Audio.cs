@@ -37,21 +37,21 @@ namespace UnityEngine
 
 namespace UnityEngine.Audio
 {
-    // The host fills Snapshots and Groups when it builds the asset.
+    // EngineHost.CreateAudioMixer fills the snapshots and groups the asset holds.
     public class AudioMixer : Object
     {
-        public readonly List<AudioMixerSnapshot> Snapshots = new List<AudioMixerSnapshot>();
-        public readonly List<AudioMixerGroup> Groups = new List<AudioMixerGroup>();
+        internal readonly List<AudioMixerSnapshot> _snapshots = new List<AudioMixerSnapshot>();
+        internal readonly List<AudioMixerGroup> _groups = new List<AudioMixerGroup>();
 
         public AudioMixerSnapshot FindSnapshot(string name)
         {
-            return Snapshots.Find(s => s.name == name);
+            return _snapshots.Find(s => s.name == name);
         }
 
         // Unity matches a path; here the group's name is the path.
         public AudioMixerGroup[] FindMatchingGroups(string subPath)
         {
-            return Groups.FindAll(g => g.name.StartsWith(subPath)).ToArray();
+            return _groups.FindAll(g => g.name.StartsWith(subPath)).ToArray();
         }
     }
 

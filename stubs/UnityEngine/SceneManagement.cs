@@ -1,4 +1,6 @@
 // Stand-in for UnityEngine.SceneManagement: scenes are built by the builders registered with EngineHost.
+using System;
+using StandIn;
 using UnityEngine.Events;
 
 namespace UnityEngine.SceneManagement
@@ -7,14 +9,34 @@ namespace UnityEngine.SceneManagement
     {
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
 
-        // stand-in: filled in later
+        // Now, in place of the current scene.
         public static void LoadScene(string sceneName)
         {
+            World.LoadScene(sceneName);
         }
 
+        // At the start of the next frame; null for an unknown scene, as in Unity.
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {
-            return new AsyncOperation();
+            return World.LoadSceneAsync(sceneName);
+        }
+
+        // A handler's exception is logged, as Unity does.
+        internal static void Loaded(string sceneName)
+        {
+            try
+            {
+                sceneLoaded?.Invoke(new Scene { name = sceneName }, LoadSceneMode.Single);
+            }
+            catch (Exception e)
+            {
+                Messages.Log(e);
+            }
+        }
+
+        internal static void Reset()
+        {
+            sceneLoaded = null;
         }
     }
 

@@ -1,9 +1,24 @@
 // Stand-in for UnityEngine.Behaviour: a component that can be enabled and disabled.
+using StandIn;
+
 namespace UnityEngine
 {
     public class Behaviour : Component
     {
-        // stand-in: filled in later (OnEnable / OnDisable on change)
-        public bool enabled { get; set; } = true;
+        internal bool _enabled = true;
+
+        // A script gets OnEnable / OnDisable on change, and no Update while disabled.
+        public bool enabled
+        {
+            get { return _enabled; }
+            set
+            {
+                if (_enabled == value)
+                    return;
+                _enabled = value;
+                if (this is MonoBehaviour behaviour)
+                    World.Refresh(behaviour);
+            }
+        }
     }
 }

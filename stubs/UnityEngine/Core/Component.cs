@@ -3,40 +3,41 @@ namespace UnityEngine
 {
     public class Component : Object
     {
-        // stand-in: filled in later
+        internal GameObject _gameObject;
+
         public GameObject gameObject
         {
-            get { return null; }
+            get { return _gameObject; }
         }
 
         public Transform transform
         {
-            get { return null; }
+            get { return _gameObject?.transform; }
         }
 
         public T GetComponent<T>()
         {
-            return default;
+            return _gameObject.GetComponent<T>();
         }
 
         public T[] GetComponents<T>()
         {
-            return new T[0];
+            return _gameObject.GetComponents<T>();
         }
 
         public T GetComponentInChildren<T>()
         {
-            return default;
+            return _gameObject.GetComponentInChildren<T>();
         }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
-            return new T[0];
+            return _gameObject.GetComponentsInChildren<T>(includeInactive);
         }
 
         public T GetComponentInParent<T>()
         {
-            return default;
+            return _gameObject.GetComponentInParent<T>();
         }
     }
 }

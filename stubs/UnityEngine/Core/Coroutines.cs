@@ -1,12 +1,23 @@
 // Stand-in for UnityEngine's coroutine types: what a coroutine can wait on.
+using System.Collections;
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
     public class YieldInstruction
     {
     }
 
+    // A running coroutine: its nested enumerators, what it waits on, and since which frame.
     public sealed class Coroutine : YieldInstruction
     {
+        internal MonoBehaviour _owner;
+        internal IEnumerator _root;
+        internal readonly Stack<IEnumerator> _stack = new Stack<IEnumerator>();
+        internal object _wait;
+        internal double _wakeAt;
+        internal long _frame;
+        internal bool _done;
     }
 
     public sealed class WaitForSeconds : YieldInstruction
@@ -21,7 +32,6 @@ namespace UnityEngine
 
     public class AsyncOperation : YieldInstruction
     {
-        // stand-in: filled in later
         public bool isDone { get; internal set; }
 
         public float progress

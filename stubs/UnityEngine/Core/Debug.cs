@@ -20,6 +20,12 @@ namespace UnityEngine
             EngineHost.Log.WriteLine("Warning: " + message);
         }
 
+        // src logs no errors itself; the stand-in logs Unity's.
+        internal static void LogError(object message)
+        {
+            EngineHost.Log.WriteLine("Error: " + message);
+        }
+
         // Nothing is drawn here.
         public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration)
         {

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Object: the base of every engine object.
-using System;
+using System.Linq;
+using StandIn;
 
 namespace UnityEngine
 {
@@ -60,42 +61,53 @@ namespace UnityEngine
             return !IsNull(exists);
         }
 
-        // stand-in: filled in later
         public static T Instantiate<T>(T original) where T : Object
         {
-            return default;
+            return (T)Cloner.Instantiate(original, null, null, null);
         }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            return default;
+            return (T)Cloner.Instantiate(original, null, position, rotation);
         }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
         {
-            return default;
+            return (T)Cloner.Instantiate(original, parent, position, rotation);
         }
 
+        // At the end of the frame.
         public static void Destroy(Object obj)
         {
+            Destroy(obj, 0f);
         }
 
         public static void Destroy(Object obj, float t)
         {
+            if (obj)
+                World.DestroyLater(obj, t);
         }
 
+        // Unity keeps only roots; for a child it warns and does nothing.
         public static void DontDestroyOnLoad(Object target)
         {
+            GameObject go = target as GameObject ?? (target as Component)?.gameObject;
+            if (go is null)
+                return;
+            if (go.transform.parent != null)
+                Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects.");
+            else
+                go._keep = true;
         }
 
         public static T FindObjectOfType<T>() where T : Object
         {
-            return default;
+            return World.Found<T>().FirstOrDefault();
         }
 
         public static T[] FindObjectsOfType<T>() where T : Object
         {
-            return Array.Empty<T>();
+            return World.Found<T>().ToArray();
         }
     }
 }

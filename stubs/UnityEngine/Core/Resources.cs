@@ -1,12 +1,14 @@
 // Stand-in for UnityEngine.Resources and TextAsset: assets loaded by path.
+using StandIn;
+
 namespace UnityEngine
 {
     public static class Resources
     {
-        // stand-in: filled in later (answers from EngineHost.RegisterResource)
+        // From EngineHost.RegisterResource; null when unknown or of another type.
         public static T Load<T>(string path) where T : Object
         {
-            return null;
+            return World.Resources.TryGetValue(path, out Object asset) ? asset as T : null;
         }
     }
 
