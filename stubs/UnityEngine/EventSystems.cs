@@ -5,8 +5,14 @@ namespace UnityEngine.EventSystems
 {
     public class EventSystem : MonoBehaviour
     {
-        // stand-in: filled in later
-        public static EventSystem current { get; set; }
+        private static EventSystem _current;
+
+        // Never null: a scene of the game always has one.
+        public static EventSystem current
+        {
+            get { return _current ?? (_current = new EventSystem()); }
+            set { _current = value; }
+        }
 
         public bool IsPointerOverGameObject()
         {

@@ -1,23 +1,30 @@
 // Stand-in for UnityEngine's rendering types (camera, canvas, renderers, meshes, particles, gizmos): they hold their values and draw nothing.
 using System.Collections.Generic;
+using System.Linq;
+using StandIn;
 
 namespace UnityEngine
 {
     public sealed class Camera : Behaviour
     {
-        // stand-in: filled in later (the first enabled camera of the live objects)
+        // The first enabled camera of the live objects.
         public static Camera main
         {
-            get { return null; }
+            get { return World.Found<Camera>().FirstOrDefault(c => c._enabled); }
         }
 
         public float orthographicSize { get; set; } = 5f;
 
         public float aspect { get; set; } = (float)Screen.width / Screen.height;
 
+        // Orthographic: the screen spans 2 * orthographicSize in height around the camera.
         public Vector3 ScreenToWorldPoint(Vector3 position)
         {
-            return Vector3.zero;
+            Vector3 center = transform.position;
+            return new Vector3(
+                center.x + (position.x / Screen.width * 2f - 1f) * orthographicSize * aspect,
+                center.y + (position.y / Screen.height * 2f - 1f) * orthographicSize,
+                center.z + position.z);
         }
     }
 
