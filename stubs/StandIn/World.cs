@@ -18,8 +18,7 @@ namespace StandIn
         private static readonly List<(Object obj, double due)> _destroys = new List<(Object, double)>();
         private static List<MonoBehaviour> _startQueue = new List<MonoBehaviour>();
 
-        // While a scene builder runs, or Instantiate copies, no messages are sent.
-        internal static bool Building;
+        // Above 0 while a scene builder runs or Instantiate copies: no messages are sent.
         internal static int Quiet;
 
         internal static long Frame;
@@ -51,7 +50,7 @@ namespace StandIn
         // active, OnEnable / OnDisable as it turns on and off; an inactive object's coroutines stop.
         internal static void Refresh(MonoBehaviour behaviour)
         {
-            if (Building || Quiet > 0 || !behaviour || !IsLive(behaviour.gameObject))
+            if (Quiet > 0 || !behaviour || !IsLive(behaviour.gameObject))
                 return;
             bool active = behaviour.gameObject.activeInHierarchy;
             if (active && !behaviour._awoken)
@@ -81,7 +80,7 @@ namespace StandIn
 
         internal static void RefreshTree(GameObject go)
         {
-            if (Building || Quiet > 0 || !IsLive(go))
+            if (Quiet > 0 || !IsLive(go))
                 return;
             foreach (MonoBehaviour behaviour in Tree(go).SelectMany(g => g._components.OfType<MonoBehaviour>()).ToArray())
                 Refresh(behaviour);
@@ -157,14 +156,14 @@ namespace StandIn
             }
             foreach (GameObject root in Objects.Where(go => IsLive(go) && go.transform._parent is null && !go._keep).ToArray())
                 DestroyNow(root);
-            Building = true;
+            Quiet++;
             try
             {
                 build();
             }
             finally
             {
-                Building = false;
+                Quiet--;
             }
             foreach (GameObject go in Objects.Where(IsLive).ToArray())
                 RefreshTree(go);
@@ -242,7 +241,6 @@ namespace StandIn
             _pendingLoads.Clear();
             _destroys.Clear();
             _startQueue.Clear();
-            Building = false;
             Quiet = 0;
             Frame = 0;
             Now = 0;
