@@ -3,6 +3,11 @@ namespace UnityEngine
 {
     public class Collider2D : Behaviour
     {
+        public Collider2D()
+        {
+            Physics2D.ColliderAdded();
+        }
+
         public Vector2 offset { get; set; }
 
         // The outline in world space from the Transform's position and lossyScale; null for none.

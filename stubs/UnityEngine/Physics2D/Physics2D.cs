@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.Physics2D: gravity, the layer collision matrix, overlap and ray queries, and the step the frame loop runs.
 using System.Collections.Generic;
 using System.Linq;
+using StandIn;
 
 namespace UnityEngine
 {
@@ -20,6 +21,9 @@ namespace UnityEngine
 
         // Per layer, the bits of the layers it does not collide with.
         private static readonly int[] Ignored = new int[32];
+
+        // Every collider of every object, live or not.
+        private static List<Collider2D> _colliders;
 
         private static HashSet<(Collider2D, Collider2D)> _touching = new HashSet<(Collider2D, Collider2D)>();
 
@@ -59,14 +63,23 @@ namespace UnityEngine
             return hit;
         }
 
+        // A new collider clears the list, which the queries would otherwise rebuild thousands of
+        // times a frame (the bot's aim search).
+        internal static void ColliderAdded()
+        {
+            _colliders = null;
+        }
+
         // The colliders of live active objects on the masked layers; a collider belongs to the
         // nearest body on its object or above it, and one whose body is not simulated is left out.
         private static List<Shape2D> Shapes(int layerMask)
         {
+            _colliders = _colliders ?? World.Objects.SelectMany(go => go._components.OfType<Collider2D>()).ToList();
             var shapes = new List<Shape2D>();
-            foreach (var collider in Object.FindObjectsOfType<Collider2D>())
+            foreach (var collider in _colliders)
             {
-                if (!collider.enabled || !collider.gameObject.activeInHierarchy || (layerMask & 1 << collider.gameObject.layer) == 0)
+                if (!collider || !collider.enabled || !World.IsLive(collider.gameObject) || !collider.gameObject.activeInHierarchy
+                    || (layerMask & 1 << collider.gameObject.layer) == 0)
                     continue;
                 var body = collider.GetComponentInParent<Rigidbody2D>();
                 var shape = body == null || body.simulated ? collider.WorldShape() : null;
@@ -196,12 +209,12 @@ namespace UnityEngine
             if (inverseA > 0f)
             {
                 bodyA._position += normal * (depth * inverseA / inverse);
-                bodyA.Push(impulse * inverseA);
+                bodyA._velocity += impulse * inverseA;
             }
             if (inverseB > 0f)
             {
                 bodyB._position -= normal * (depth * inverseB / inverse);
-                bodyB.Push(-impulse * inverseB);
+                bodyB._velocity -= impulse * inverseB;
             }
         }
 

@@ -7,7 +7,8 @@ namespace UnityEngine
         private const float SleepSpeed = 0.1f;
         private const float SleepTime = 0.5f;
 
-        private Vector2 _velocity;
+        // Contacts change it without waking the body: a kick above the sleep speed does that at the end of the step.
+        internal Vector2 _velocity;
         private Vector2 _force;
         private float _stillTime;
 
@@ -102,14 +103,6 @@ namespace UnityEngine
             _stillTime = _touched && _velocity.magnitude < SleepSpeed ? _stillTime + step : 0f;
             if (Asleep)
                 _velocity = Vector2.zero;
-        }
-
-        // A kick that changes the velocity by more than the sleep speed wakes the body.
-        internal void Push(Vector2 deltaVelocity)
-        {
-            _velocity += deltaVelocity;
-            if (deltaVelocity.magnitude > SleepSpeed)
-                _stillTime = 0f;
         }
     }
 
