@@ -1,5 +1,6 @@
 // Stand-in for EasyMobile's advertising: ads are ready once loaded and complete when shown.
 using System;
+using UnityEngine;
 
 namespace EasyMobile
 {
@@ -7,6 +8,10 @@ namespace EasyMobile
     {
         private static readonly AdMobClientImpl _adMobClient = new AdMobClientImpl();
         private static readonly IronSourceClientImpl _ironSourceClient = new IronSourceClientImpl();
+
+        // Loaded and not shown yet; an ad loads only when online.
+        private static bool _interstitialReady;
+        private static bool _rewardedReady;
 
         public static event Action<InterstitialAdNetwork, AdLocation> InterstitialAdCompleted;
         public static event Action<RewardedAdNetwork, AdLocation> RewardedAdCompleted;
@@ -22,44 +27,61 @@ namespace EasyMobile
             get { return _ironSourceClient; }
         }
 
-        // stand-in: filled in later
         public static void ShowBannerAd(BannerAdPosition position)
         {
+            Debug.Log("Advertising.ShowBannerAd " + position);
+            _ironSourceClient.BannerLoaded();
         }
 
         public static void HideBannerAd()
         {
+            Debug.Log("Advertising.HideBannerAd");
         }
 
         public static void LoadInterstitialAd()
         {
+            _interstitialReady = Application.internetReachability != NetworkReachability.NotReachable;
         }
 
         public static void LoadRewardedAd()
         {
+            _rewardedReady = Application.internetReachability != NetworkReachability.NotReachable;
         }
 
         public static bool IsInterstitialAdReady()
         {
-            return false;
+            return _interstitialReady;
         }
 
         public static bool IsRewardedAdReady()
         {
-            return false;
+            return _rewardedReady;
         }
 
+        // A shown ad is watched to its end at once; it must be loaded again before the next show.
         public static void ShowInterstitialAd()
         {
+            Debug.Log("Advertising.ShowInterstitialAd");
+            if (!_interstitialReady)
+                return;
+            _interstitialReady = false;
+            InterstitialAdCompleted?.Invoke(InterstitialAdNetwork.IronSource, AdLocation.Default);
         }
 
         public static void ShowRewardedAd()
         {
+            Debug.Log("Advertising.ShowRewardedAd");
+            if (!_rewardedReady)
+                return;
+            _rewardedReady = false;
+            RewardedAdCompleted?.Invoke(RewardedAdNetwork.IronSource, AdLocation.Default);
         }
     }
 
     public class AdLocation
     {
+        // The location of an ad shown without one.
+        public static readonly AdLocation Default = new AdLocation("Default");
         public static readonly AdLocation GameOver = new AdLocation("GameOver");
         public static readonly AdLocation ItemStore = new AdLocation("ItemStore");
         public static readonly AdLocation LevelComplete = new AdLocation("LevelComplete");
@@ -106,5 +128,10 @@ namespace EasyMobile
     {
         public event Action OnBannerAdLoadedEvent;
         public event Action<IronSourceError> OnBannerAdLoadedFailedEvent;
+
+        internal void BannerLoaded()
+        {
+            OnBannerAdLoadedEvent?.Invoke();
+        }
     }
 }

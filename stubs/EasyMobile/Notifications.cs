@@ -1,18 +1,26 @@
 // Stand-in for EasyMobile's local notifications: scheduled notifications are held in a list and logged.
 using System;
+using System.Collections.Generic;
+using UnityEngine;
 
 namespace EasyMobile
 {
     public static class Notifications
     {
-        // stand-in: filled in later
+        // Host side: the notifications scheduled and not cancelled, with their delays.
+        public static readonly List<(TimeSpan Delay, NotificationContent Content)> Scheduled = new List<(TimeSpan Delay, NotificationContent Content)>();
+
         public static string ScheduleLocalNotification(TimeSpan delay, NotificationContent content)
         {
-            return null;
+            Scheduled.Add((delay, content));
+            Debug.Log("Notifications.ScheduleLocalNotification in " + delay + ": " + content.title + " / " + content.body);
+            return Scheduled.Count.ToString();
         }
 
         public static void CancelAllPendingLocalNotifications()
         {
+            Scheduled.Clear();
+            Debug.Log("Notifications.CancelAllPendingLocalNotifications");
         }
     }
 
