@@ -1,20 +1,26 @@
 // Stand-in for the UnityEngine.UI.Extensions horizontal scroll-snap carousel.
+using System;
+
 namespace UnityEngine.UI.Extensions
 {
     public class HorizontalScrollSnap : ScrollSnapBase
     {
-        // stand-in: filled in later
         public void GoToScreen(int screenIndex)
         {
+            ChangePage(screenIndex);
         }
 
+        // The callers parent the page themselves before adding it.
         public void AddChild(GameObject go)
         {
+            Array.Resize(ref ChildObjects, ChildObjects.Length + 1);
+            ChildObjects[ChildObjects.Length - 1] = go;
         }
 
         public void RemoveAllChildren(out GameObject[] ChildrenRemoved)
         {
-            ChildrenRemoved = new GameObject[0];
+            ChildrenRemoved = ChildObjects;
+            ChildObjects = new GameObject[0];
         }
     }
 }

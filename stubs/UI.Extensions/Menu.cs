@@ -27,13 +27,20 @@ namespace UnityEngine.UI.Extensions
             Instance = null;
         }
 
-        // stand-in: filled in later (MenuManager opens and closes menus by class name)
+        // Opens the menu of class T on top, from MenuManager's prefab unless it exists already.
         protected static void Open()
         {
+            if (Instance == null)
+            {
+                // Set here too: a subclass may hide Awake.
+                Instance = (T)MenuManager.Instance.CreateMenu(typeof(T).Name);
+            }
+            MenuManager.Instance.OpenMenu(Instance);
         }
 
         protected static void Close()
         {
+            MenuManager.Instance.CloseMenu(Instance);
         }
 
         public override void OnBackPressed()

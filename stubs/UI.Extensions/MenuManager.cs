@@ -7,5 +7,68 @@ namespace UnityEngine.UI.Extensions
     {
         // Host side: the menu prefabs, found by their class when a menu opens.
         public List<Menu> MenuPrefabs = new List<Menu>();
+
+        // Host side: the class name of the menu opened when the manager awakes.
+        public string FirstMenu;
+
+        // The open menus, the top one last; only the top one is active.
+        private readonly List<Menu> _menuStack = new List<Menu>();
+
+        internal static MenuManager Instance { get; private set; }
+
+        private void Awake()
+        {
+            Instance = this;
+            if (!string.IsNullOrEmpty(FirstMenu))
+            {
+                OpenMenu(CreateMenu(FirstMenu));
+            }
+        }
+
+        private void OnDestroy()
+        {
+            if (Instance == this)
+            {
+                Instance = null;
+            }
+        }
+
+        private void Update()
+        {
+            if (Input.GetKeyDown(KeyCode.Escape) && _menuStack.Count > 0)
+            {
+                _menuStack[_menuStack.Count - 1].OnBackPressed();
+            }
+        }
+
+        internal Menu CreateMenu(string className)
+        {
+            Menu menu = Instantiate(MenuPrefabs.Find(prefab => prefab.GetType().Name == className));
+            menu.transform.SetParent(transform, false);
+            return menu;
+        }
+
+        // Puts the menu on top and hides the one it covers.
+        internal void OpenMenu(Menu menu)
+        {
+            if (_menuStack.Count > 0 && _menuStack[_menuStack.Count - 1] != menu)
+            {
+                _menuStack[_menuStack.Count - 1].gameObject.SetActive(false);
+            }
+            _menuStack.Remove(menu);
+            _menuStack.Add(menu);
+            menu.gameObject.SetActive(true);
+        }
+
+        // Destroys the menu and shows the one that is on top now.
+        internal void CloseMenu(Menu menu)
+        {
+            _menuStack.Remove(menu);
+            Destroy(menu.gameObject);
+            if (_menuStack.Count > 0)
+            {
+                _menuStack[_menuStack.Count - 1].gameObject.SetActive(true);
+            }
+        }
     }
 }

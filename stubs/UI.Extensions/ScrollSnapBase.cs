@@ -6,6 +6,7 @@ namespace UnityEngine.UI.Extensions
 {
     public class ScrollSnapBase : MonoBehaviour
     {
+        // The pages, in order.
         public GameObject[] ChildObjects = new GameObject[0];
 
         public int StartingScreen;
@@ -13,25 +14,37 @@ namespace UnityEngine.UI.Extensions
         // Raised with the new page; the host wires it as the editor would.
         public PageChangedEvent OnPageChanged = new PageChangedEvent();
 
+        private int _currentPage;
+
         [Serializable]
         public class PageChangedEvent : UnityEvent<int>
         {
         }
 
-        // stand-in: filled in later
         public int CurrentPage
         {
-            get { return 0; }
+            get { return _currentPage; }
         }
 
-        // The page position, continuous while the carousel moves.
+        // The page position, continuous while the carousel moves; it snaps at once here.
         public float ScrollPosition
         {
-            get { return CurrentPage; }
+            get { return _currentPage; }
         }
 
+        // Protected, so that the engine finds it on the subclass.
+        protected void Start()
+        {
+            _currentPage = StartingScreen;
+        }
+
+        // Moves to that page (an index, as the callers pass it); a page that does not exist is ignored.
         public void ChangePage(int page)
         {
+            if (page < 0 || page >= ChildObjects.Length)
+                return;
+            _currentPage = page;
+            OnPageChanged.Invoke(page);
         }
     }
 }

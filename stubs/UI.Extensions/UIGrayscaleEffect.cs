@@ -4,8 +4,11 @@ namespace UnityEngine.UI.Extensions
     public class UIGrayscaleEffect : MonoBehaviour
     {
         // 0 = full colour, 1 = grey.
+        public float Grayscale { get; private set; }
+
         public void SetGrayscale(float amount)
         {
+            Grayscale = amount;
         }
     }
 }
