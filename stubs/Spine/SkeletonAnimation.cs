@@ -12,13 +12,23 @@ namespace Spine.Unity
 
         public Skeleton Skeleton { get; private set; }
 
-        // stand-in: filled in later (tracks advance in Update)
+        // Builds the skeleton and its animation state, unless built already and not overwritten.
         public void Initialize(bool overwrite)
         {
             if (AnimationState != null && !overwrite)
                 return;
             Skeleton = new Skeleton(SkeletonData);
             AnimationState = new AnimationState(SkeletonData);
+        }
+
+        private void Awake()
+        {
+            Initialize(false);
+        }
+
+        private void Update()
+        {
+            AnimationState.Update(UnityEngine.Time.deltaTime);
         }
     }
 
