@@ -5,11 +5,9 @@ namespace UnityEngine.UI.Extensions
 {
     public class MenuManager : MonoBehaviour
     {
-        // Host side: the menu prefabs, found by their class when a menu opens.
+        // Host side: the menu prefabs, found by their class when a menu opens; the first one is
+        // opened when the manager awakes.
         public List<Menu> MenuPrefabs = new List<Menu>();
-
-        // Host side: the class name of the menu opened when the manager awakes.
-        public string FirstMenu;
 
         // The open menus, the top one last; only the top one is active.
         private readonly List<Menu> _menuStack = new List<Menu>();
@@ -19,9 +17,9 @@ namespace UnityEngine.UI.Extensions
         private void Awake()
         {
             Instance = this;
-            if (!string.IsNullOrEmpty(FirstMenu))
+            if (MenuPrefabs.Count > 0)
             {
-                OpenMenu(CreateMenu(FirstMenu));
+                OpenMenu(CreateMenu(MenuPrefabs[0].GetType().Name));
             }
         }
 

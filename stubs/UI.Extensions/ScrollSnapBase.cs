@@ -32,8 +32,7 @@ namespace UnityEngine.UI.Extensions
             get { return _currentPage; }
         }
 
-        // Protected, so that the engine finds it on the subclass.
-        protected void Start()
+        private void Start()
         {
             _currentPage = StartingScreen;
         }
