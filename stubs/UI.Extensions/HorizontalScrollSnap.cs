@@ -10,6 +10,17 @@ namespace UnityEngine.UI.Extensions
             ChangePage(screenIndex);
         }
 
+        // The carousel's arrow buttons call these, wired in the scene.
+        public void NextScreen()
+        {
+            ChangePage(CurrentPage + 1);
+        }
+
+        public void PreviousScreen()
+        {
+            ChangePage(CurrentPage - 1);
+        }
+
         // The callers parent the page themselves before adding it.
         public void AddChild(GameObject go)
         {
