@@ -10,5 +10,7 @@ public static class StartGame
         EngineHost.Reset(saveFolder);
         BattleContent.Register();
         MenuContent.Register();
+        Assets.Register();
+        DebugScenes.Register();
     }
 }
