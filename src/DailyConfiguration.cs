@@ -46,12 +46,7 @@ public class DailyConfiguration
 
     public void NextDay()
     {
-        CustomPlayerPrefs.SetInt("DailyCurrentDay", CurrentDay + 1);
-
-        if (IsLastDay())
-        {
-            CustomPlayerPrefs.SetInt("DailyCurrentDay", 0);
-        }
+        CustomPlayerPrefs.SetInt("DailyCurrentDay", IsLastDay() ? 0 : CurrentDay + 1);
     }
 
     public void ClaimReward()

@@ -72,6 +72,7 @@ public class EndGameScreen : SimpleMenu<EndGameScreen>
 		_goldValue = 0;
 
 		StatisticsManager.Instance.MatchesCount++;
+		GameManager.Instance.Config.Shop.IncreaseBattleCount();
 
 		Player.Instance.CurrentCharacter = BattleConfiguration.Instance.PlayerA;
 
@@ -423,6 +424,7 @@ public class EndGameScreen : SimpleMenu<EndGameScreen>
 
 		MainMenuScreen.Show();
 		GameManager.Instance.ShowRatingRequest();
+		GameManager.Instance.ShowDealAfterGameEnd();
 	}
 
 	public override void OnBackPressed()

@@ -97,7 +97,7 @@ public class MainMenuScreen : SimpleMenu<MainMenuScreen>
 		{
 			placement = "after_tutorial";
 		}
-		if (BattleConfiguration.Instance.PlayerWon)
+		else if (BattleConfiguration.Instance.PlayerWon)
 		{
 			placement = "after_battle_won";
 		}

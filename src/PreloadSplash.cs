@@ -115,6 +115,7 @@ public class PreloadSplash : MonoBehaviour
                 var data = JsonUtility.FromJson<GameConfigUpdate>(json);
 
                 data.ApplyUpdate();
+                _configUpdated = true;
 
             }
         }

@@ -16,6 +16,7 @@ public class TournamentSelectionScreen : SimpleMenu<TournamentSelectionScreen>
 
         if (savedTournament != null)
         {
+            savedTournament.Load();
             var popup = Singleton<GameManager>.Instance.ShowPopup("ContinueTournamentPopup").GetComponent<ContinueTournamentPopup>();
             // The saved index is 0-based; the popup shows it plus one.
             popup.Init(savedTournament.PlayerCharacter, savedTournament.CurrentOpponentIndex + 1);
