@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using StandIn;
 using UnityEngine;
-using UnityEngine.Audio;
 
 /// <summary>
 /// The data assets the editor would hold under Resources: game, level, shop, chest and daily
@@ -98,13 +97,7 @@ public static class Assets
         settings.MoveToNextDayDaily = Sound("MoveToNextDayDaily");
         settings.UnlockDaily = Sound("UnlockDaily");
 
-        AudioMixer mixer = new AudioMixer { name = "Mixer" };
-        foreach (string snapshot in new[] { "All", "Only Sound", "Only Music", "Mute" })
-        {
-            mixer.Snapshots.Add(new AudioMixerSnapshot { name = snapshot });
-        }
-        mixer.Groups.Add(new AudioMixerGroup { name = "Sound" });
-        settings.AudioMixer = mixer;
+        settings.AudioMixer = EngineHost.CreateAudioMixer("Mixer", new[] { "All", "Only Sound", "Only Music", "Mute" }, new[] { "Sound" });
         return settings;
     }
 
