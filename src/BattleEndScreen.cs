@@ -70,9 +70,13 @@ public class BattleEndScreen : MonoBehaviour
         // Gold is removed after both analytics events are sent.
         Singleton<Player>.Instance.RemoveGold(Singleton<GameManager>.Instance.Config.GameSettings.SecondChanceGoldPrice);
 
-        if (BattleManager.Instantiated)
+        if (BattleManager.Instance != null && BattleManager.Instantiated)
         {
             BattleManager.Instance.GiveSecondChance();
+        }
+        else
+        {
+            GameObject.FindObjectOfType<DucksManager>().GiveSecondChance();
         }
 
         gameObject.SetActive(false);

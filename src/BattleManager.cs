@@ -14,8 +14,7 @@ public class ThrowInfo {
     public int Headshots;
     public int Hits;
     /// <summary>
-    /// Miss starts as true. It is not cleared anywhere in the code shown, so FinishThrow's hit
-    /// branch depends on code elsewhere setting it to false.
+    /// Miss starts as true; RegisterHit clears it when the throw hits.
     /// </summary>
     public bool Miss = true;
 
@@ -524,6 +523,7 @@ public class BattleManager : MonoBehaviour {
             ThrowInfo.Headshots++;
         }
         ThrowInfo.Hits++;
+        ThrowInfo.Miss = false;
         // Fractional damage rounds up per hit, so 2.1 counts as 3.
         ThrowInfo.Damage += Mathf.CeilToInt(damage);
     }

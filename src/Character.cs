@@ -282,7 +282,7 @@ public class Character : MonoBehaviour
         }
         if (!from_bot)
         {
-            BattleManager.RegisterHit(damage, false, hit_pos);
+            BattleManager.RegisterHit(damage, isHeadshot, hit_pos);
         }
         BattleManager.CamControl.SetTarget(SpineController.Pelvis.transform);
         // The ragdoll is always triggered, even for zero-damage hits.

@@ -50,6 +50,7 @@ public class CharacterHitbox: MonoBehaviour
             if(!_battleManager.CurrentPlayer.IsBot)
             {
                 Singleton<BattleConfiguration>.Instance.Fatality = true;
+                _battleManager.WasTryFinishFatality = true;
             }
 
             // Any projectile hit during a fatality ends the game.

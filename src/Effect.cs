@@ -5,11 +5,22 @@ using UnityEngine;
 /// </summary>
 public class Effect : MonoBehaviour
 {
+    public float LifeTime = 2f;
+
     public static void CreateEffect(GameObject prefab, Vector3 position)
     {
+        Instantiate(prefab, position, Quaternion.identity).GetComponent<Effect>().Fire();
     }
 
+    /// <summary>
+    /// Plays the effect's particles and removes it once they are done.
+    /// </summary>
     public void Fire()
     {
+        foreach (ParticleSystem particles in GetComponentsInChildren<ParticleSystem>())
+        {
+            particles.Play();
+        }
+        Destroy(gameObject, LifeTime);
     }
 }
