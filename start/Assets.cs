@@ -30,7 +30,12 @@ public static class Assets
         "Reward ad is not available now,Reward ad is not available now,No hay anuncio con premio ahora\n" +
         "{0:00}:{1:00}:{2:00}| to Chest,{0:00}:{1:00}:{2:00}| to Chest,{0:00}:{1:00}:{2:00}| al cofre\n" +
         "{0:00}:{1:00}:{2:00}| to Daily,{0:00}:{1:00}:{2:00}| to Daily,{0:00}:{1:00}:{2:00}| al diario\n" +
-        "Deal ends in|{0:00}:{1:00}:{2:00},Deal ends in|{0:00}:{1:00}:{2:00},La oferta acaba en|{0:00}:{1:00}:{2:00}\n";
+        "Deal ends in|{0:00}:{1:00}:{2:00},Deal ends in|{0:00}:{1:00}:{2:00},La oferta acaba en|{0:00}:{1:00}:{2:00}\n" +
+        "Remove Ads,Remove Ads,Quitar anuncios\n" +
+        "Daily gift,Daily gift,Regalo diario\n" +
+        "Your daily gift is waiting!,Your daily gift is waiting!,¡Tu regalo diario te espera!\n" +
+        "Come back!,Come back!,¡Vuelve!\n" +
+        "Your opponents are waiting for you!,Your opponents are waiting for you!,¡Tus rivales te esperan!\n";
 
     static Sprite _gold;
     static Sprite _chest;
@@ -227,10 +232,10 @@ public static class Assets
         settings.name = "ChestAndDailySettings";
         settings.Chests = new List<ChestConfiguration>
         {
-            ChestConfig("bonus_chest", 900, Gold(100), Gold(250), Gold(500), Character("z_cowboy")),
-            ChestConfig("end_game_chest", 0, Gold(150), Gold(300), Character("z_cowboy")),
-            ChestConfig("first_chest", 0, Gold(500), Character("z_cowboy")),
-            ChestConfig("tournament_chest", 0, Gold(1000), Gold(2000), Character("z_pirat"))
+            ChestConfig("bonus_chest", 60, Gold(100), Gold(250), Gold(500), Character("humans")),
+            ChestConfig("end_game_chest", 900, Gold(150), Gold(300), Character("humans")),
+            ChestConfig("first_chest", 900, Gold(500), Character("z_cowboy")),
+            ChestConfig("tournament_chest", 900, Gold(1000), Gold(2000), Character("z_pirat"))
         };
         settings.Daily = new DailyConfiguration
         {

@@ -11,7 +11,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The start program: the engine's part, with the game's scenes, read from typed commands.
-/// Settings: GAME_SAVE_DIR names the save folder (default ./save), GAME_OFFLINE=1 starts offline.
+/// Settings: GAME_SAVE_DIR names the save folder (default ./save), GAME_OFFLINE=1 starts offline;
+/// online, the config-server replacement runs in-process unless STANDIN_HOSTS is set already.
 /// </summary>
 public static class Program
 {
@@ -20,9 +21,16 @@ public static class Program
         string saveFolder = Environment.GetEnvironmentVariable("GAME_SAVE_DIR") ?? Path.Combine(Directory.GetCurrentDirectory(), "save");
         bool offline = Environment.GetEnvironmentVariable("GAME_OFFLINE") == "1";
 
+        if (!offline && Environment.GetEnvironmentVariable("STANDIN_HOSTS") == null)
+        {
+            Environment.SetEnvironmentVariable("STANDIN_HOSTS", "game-config.example=" + GameConfigServer.Start());
+        }
+
         StartGame.Setup(saveFolder);
         EngineHost.Offline = offline;
         AddProducts();
+        // EasyMobile initialises the store by itself when the app starts.
+        InAppPurchasing.InitializePurchasing();
         SceneManager.LoadScene(DebugScenes.Preload);
         EngineHost.Step();
 

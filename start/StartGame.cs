@@ -1,4 +1,5 @@
 using StandIn;
+using UnityEngine;
 
 /// <summary>
 /// Sets up what the Unity editor would hold: the engine reset, the content and the assets.
@@ -12,5 +13,10 @@ public static class StartGame
         MenuContent.Register();
         Assets.Register();
         DebugScenes.Register();
+
+        // The project's layer matrix: Level 8, Characters 9, CurrentCharacter 10, Projectiles 11.
+        Physics2D.IgnoreLayerCollision(11, 10);
+        Physics2D.IgnoreLayerCollision(11, 11);
+        Physics2D.IgnoreLayerCollision(9, 9);
     }
 }
