@@ -78,6 +78,11 @@ public static class MenuContent
         return Ui.Node(name, parent).AddComponent<RectTransform>().gameObject;
     }
 
+    static void GoldLabel(Transform parent)
+    {
+        Ui.Text("Gold", parent).gameObject.AddComponent<StubGoldLabel>();
+    }
+
     static SkeletonAnimation ChestSkeleton(Transform parent)
     {
         SkeletonAnimation chest = Ui.Node("ChestAnimation", parent).AddComponent<SkeletonAnimation>();
@@ -90,15 +95,6 @@ public static class MenuContent
             }
         };
         return chest;
-    }
-
-    // A scene object as the scene file holds it: built as a prefab, so its scripts wake with their
-    // fields set, and copied in under the prefab's name.
-    static GameObject Place(GameObject prefab)
-    {
-        GameObject copy = Object.Instantiate(prefab);
-        copy.name = prefab.name;
-        return copy;
     }
 
     #endregion
@@ -305,11 +301,15 @@ public static class MenuContent
     // Built at each load: the bonus buttons call the GameManager that lives across scenes.
     static void BuildMainMenu()
     {
-        Place(BuildShowcase());
+        GameObject showcase = new GameObject("CurrentCharacter");
+        showcase.layer = 10;
+        CharacterButton character = showcase.AddComponent<CharacterButton>();
+        character.Showcase = showcase.AddComponent<CurrentCharacterShowcase>();
+        EngineHost.Wire(showcase.AddComponent<Button>().onClick, character, "OnClick");
 
-        GameObject manager = EngineHost.CreatePrefab("MenuManager");
-        MenuManager menuManager = manager.AddComponent<MenuManager>();
-        List<Menu> menus = menuManager.MenuPrefabs;
+        MenuManager manager = new GameObject("MenuManager").AddComponent<MenuManager>();
+        List<Menu> menus = manager.MenuPrefabs;
+        // The first is opened when the manager awakes.
         AddMenu<StartScreen>(menus);
         Ui.Text("Loading", AddMenu<SplashScreen>(menus).transform, "Loading...");
         BuildMainMenuScreen(menus);
@@ -319,22 +319,6 @@ public static class MenuContent
         BuildShop(menus);
         BuildNoAds(menus);
         BuildEndGame(menus);
-        PersistentScreen persistent = AddMenu<PersistentScreen>(menus);
-        BuildPersistentScreen(persistent);
-        Place(manager);
-
-        // Placed after the manager, so that the menu found first in the scene is the open one.
-        Place(persistent.gameObject);
-    }
-
-    static GameObject BuildShowcase()
-    {
-        GameObject prefab = EngineHost.CreatePrefab("CurrentCharacter");
-        prefab.layer = 10;
-        CharacterButton character = prefab.AddComponent<CharacterButton>();
-        character.Showcase = prefab.AddComponent<CurrentCharacterShowcase>();
-        EngineHost.Wire(prefab.AddComponent<Button>().onClick, character, "OnClick");
-        return prefab;
     }
 
     static void BuildMainMenuScreen(List<Menu> menus)
@@ -349,6 +333,17 @@ public static class MenuContent
         menu.NoAdsButton = Ui.Button("NoAds", root, menu, "OnNoAdsPressed").gameObject;
         menu.DiamondMembershipButton = Ui.Button("VIP", root, menu, "OnDiamondMembershipPressed").gameObject;
         BuildBonusContainer(root);
+
+        // Inside the main menu, not a scene object of its own: the open menu must be the first one
+        // that FindObjectOfType<Menu> meets.
+        GameObject persistent = Ui.Node("PersistentScreen", root);
+        persistent.AddComponent<Canvas>();
+        persistent.AddComponent<PersistentScreen>();
+        GoldLabel(persistent.transform);
+        Button removeAds = Ui.Button("RemoveAds", persistent.transform);
+        RemoveAdsButton button = removeAds.gameObject.AddComponent<RemoveAdsButton>();
+        button.ButtonText = Label(removeAds);
+        EngineHost.Wire(removeAds.onClick, button, "RemoveAds");
     }
 
     static void BuildModeButton(string name, Transform parent, MainMenuScreen menu, string method, MainMenuButton.MainMenuButtonType type)
@@ -406,12 +401,15 @@ public static class MenuContent
         EngineHost.Wire(menu.CharactersScroll.OnPageChanged, menu, "CharacterChanged");
         menu.CharacterListItemPrefab = BuildCharacterListItem();
         menu.CharacterTitle = Ui.Text("CharacterTitle", root);
+        GoldLabel(root);
         menu.SuggestedCharacterHelper = Ui.Text("SuggestedHelper", root, "You have the gold for this one!").gameObject;
         menu.LeftArrow = Ui.Button("Previous", root, menu.CharactersScroll, "PreviousScreen").gameObject;
         menu.RightArrow = Ui.Button("Next", root, menu.CharactersScroll, "NextScreen").gameObject;
 
-        menu.BuyCharacterButtons = Ui.Node("BuyButtons", root);
-        Transform buy = menu.BuyCharacterButtons.transform;
+        // The buy buttons' labels are looked up while the character is open too, so they sit
+        // beside the locked-only part rather than in it.
+        menu.BuyCharacterButtons = Ui.Text("Locked", root, "Locked").gameObject;
+        Transform buy = Ui.Node("BuyButtons", root).transform;
         menu.BuyWithGoldButton = Ui.Button("BuyGold", buy, menu, "OnBuyPressed", false);
         Label(menu.BuyWithGoldButton);
         menu.GoldIcon = Ui.Image("GoldIcon", buy).gameObject;
@@ -494,6 +492,7 @@ public static class MenuContent
         IAPScreen menu = AddMenu<IAPScreen>(menus);
         Transform root = menu.transform;
         menu.IAPTitle = Ui.Text("Title", root, "Shop");
+        GoldLabel(root);
         menu.IAPItemList = Ui.Node("Offers", root);
         menu.IAPItemsScroll = menu.IAPItemList.AddComponent<HorizontalScrollSnap>();
         Ui.Button("ShopBack", root, menu, "OnBackPressed");
@@ -546,15 +545,6 @@ public static class MenuContent
         Ui.Button("ExitTournament", tournament, menu, "TournamentExit");
         menu.TournamentWonButton = Ui.Button("ClaimTournament", root, menu, "TournamentClaim").gameObject;
         menu.TournamentLostButton = Ui.Button("LeaveTournament", root, menu, "TournamentLeave").gameObject;
-    }
-
-    static void BuildPersistentScreen(PersistentScreen screen)
-    {
-        Ui.Text("Gold", screen.transform).gameObject.AddComponent<StubGoldLabel>();
-        Button removeAds = Ui.Button("RemoveAds", screen.transform);
-        RemoveAdsButton button = removeAds.gameObject.AddComponent<RemoveAdsButton>();
-        button.ButtonText = Label(removeAds);
-        EngineHost.Wire(removeAds.onClick, button, "RemoveAds");
     }
 
     #endregion
