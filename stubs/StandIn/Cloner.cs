@@ -132,10 +132,10 @@ namespace StandIn
                 case Object obj:
                     return map.TryGetValue(obj, out object copied) ? copied : obj;
                 case UnityEventBase evt:
-                    // Only the persistent listeners, their targets remapped.
+                    // Only the persistent listeners, their targets and object arguments remapped.
                     UnityEventBase events = (UnityEventBase)Create(evt.GetType());
                     foreach (PersistentCall call in evt._persistent)
-                        events._persistent.Add(new PersistentCall((Object)Copy(call.Target, map), call.Method, call.Argument));
+                        events._persistent.Add(new PersistentCall((Object)Copy(call.Target, map), call.Method, Copy(call.Argument, map)));
                     return events;
                 case Array array:
                     Array items = Array.CreateInstance(array.GetType().GetElementType(), array.Length);
