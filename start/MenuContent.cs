@@ -208,6 +208,10 @@ public static class MenuContent
         look.TodayFrame = Ui.Image("TodayFrame", item.Origin).gameObject;
         look.DoneMark = Ui.Image("DoneMark", item.Origin).gameObject;
         look.UnlockMark = Ui.Image("UnlockMark", item.Origin).gameObject;
+        // The marks are off until the popup sets the cell's state.
+        look.TodayFrame.SetActive(false);
+        look.DoneMark.SetActive(false);
+        look.UnlockMark.SetActive(false);
         item.ItemOrigin = look;
         return prefab;
     }
