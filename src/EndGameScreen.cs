@@ -391,7 +391,7 @@ public class EndGameScreen : SimpleMenu<EndGameScreen>
 	public void OpenFirstChest()
 	{
 		OpenFirstChestButton.GetComponent<Button>().interactable = false;
-		OpenWithAdsButton.GetComponentInChildren<Button>().interactable = false;
+		OpenWithAdsButton.GetComponentInChildren<Button>(true).interactable = false;
 		SkipButton.GetComponent<Button>().interactable = false;
 
 		ChestAnimator.AnimationState.SetAnimation(0, ChestOpenAnimation, false);
@@ -403,7 +403,7 @@ public class EndGameScreen : SimpleMenu<EndGameScreen>
 	void FinishOpenFirstChest()
 	{
 		OpenFirstChestButton.GetComponent<Button>().interactable = true;
-		OpenWithAdsButton.GetComponentInChildren<Button>().interactable = true;
+		OpenWithAdsButton.GetComponentInChildren<Button>(true).interactable = true;
 		SkipButton.GetComponent<Button>().interactable = true;
 
 		var popup = GameManager.Instance.ShowChestPopup("first_chest", "end_game").GetComponent<ChestPopup>();
