@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using EasyMobile;
 using StandIn;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -26,11 +25,7 @@ public static class Program
             Environment.SetEnvironmentVariable("STANDIN_HOSTS", "game-config.example=" + GameConfigServer.Start());
         }
 
-        StartGame.Setup(saveFolder);
-        EngineHost.Offline = offline;
-        AddProducts();
-        // EasyMobile initialises the store by itself when the app starts.
-        InAppPurchasing.InitializePurchasing();
+        StartGame.Setup(saveFolder, offline);
         SceneManager.LoadScene(DebugScenes.Preload);
         EngineHost.Step();
 
@@ -50,20 +45,10 @@ public static class Program
         EngineHost.Quit();
     }
 
-    // The store's products as the store consoles would list them; the subscription has an id of its own.
-    static void AddProducts()
-    {
-        InAppPurchasing.AddProduct("No_ads", "No_ads", 4.99m);
-        InAppPurchasing.AddProduct("double_gold", "double_gold", 2.99m);
-        InAppPurchasing.AddProduct("gold_pack", "gold_pack", 1.99m);
-        InAppPurchasing.AddProduct("deal_starter", "deal_starter", 0.99m);
-        InAppPurchasing.AddProduct("deal_no_ads", "deal_no_ads", 3.99m);
-        InAppPurchasing.AddProduct("diamond_membership", "diamond_membership_weekly", 6.99m);
-        InAppPurchasing.AddProduct("z_pirat", "z_pirat", 1.99m);
-        InAppPurchasing.AddProduct("z_baseballer", "z_baseballer", 2.99m);
-    }
-
-    static string Answer(string line)
+    /// <summary>
+    /// One command's answer, as the console shows it.
+    /// </summary>
+    public static string Answer(string line)
     {
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         string rest = line.Substring(words[0].Length).Trim();
@@ -138,7 +123,15 @@ public static class Program
         {
             return name + " can't be tapped";
         }
-        button.onClick.Invoke();
+        // As Unity's event system does, an exception in the handler is logged and the game goes on.
+        try
+        {
+            button.onClick.Invoke();
+        }
+        catch (Exception exception)
+        {
+            Debug.Log(exception.ToString());
+        }
         EngineHost.Step();
         return "tapped " + name;
     }

@@ -183,20 +183,18 @@ namespace StandIn
             return operation;
         }
 
-        // One frame: scene loads asked for, Start, FixedUpdate, physics, Update, coroutines,
-        // Invoke timers, animation events, LateUpdate, destroys, then input moves on.
+        // One frame: Start, FixedUpdate, physics, Update, coroutines, Invoke timers, animation
+        // events, LateUpdate, destroys, the scene loads asked for before the frame, then input moves on.
         internal static void Step()
         {
             Frame++;
             Now += Time.fixedDeltaTime;
             Time.time = (float)Now;
             Time.deltaTime = Time.fixedDeltaTime;
-            foreach ((string name, AsyncOperation operation) in _pendingLoads.ToArray())
-            {
-                _pendingLoads.RemoveAt(0);
-                LoadScene(name);
-                operation.isDone = true;
-            }
+            // Loads asked for before this frame finish at its end, after the scripts made meanwhile
+            // have started (a popup keeps itself across the load in its Start).
+            var loading = _pendingLoads.ToArray();
+            _pendingLoads.Clear();
             while (_startQueue.Count > 0)
             {
                 List<MonoBehaviour> starting = _startQueue;
@@ -213,6 +211,11 @@ namespace StandIn
             Scheduler.Run();
             Broadcast("LateUpdate");
             DestroyDue();
+            foreach ((string name, AsyncOperation operation) in loading)
+            {
+                LoadScene(name);
+                operation.isDone = true;
+            }
             Input.Advance();
         }
 
