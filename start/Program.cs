@@ -113,8 +113,16 @@ public static class Program
 
     static string Tap(string name)
     {
-        // The newest of same-named buttons is the one on top.
-        Button button = Live<Button>().LastOrDefault(b => b.name == name);
+        // "NAME N" picks the Nth of same-named buttons as `screen` lists them; without N, the
+        // newest, the one on top.
+        int nth = 0;
+        int space = name.LastIndexOf(' ');
+        if (space > 0 && int.TryParse(name.Substring(space + 1), out nth))
+        {
+            name = name.Substring(0, space);
+        }
+        List<Button> named = Live<Button>().Where(b => b.name == name).ToList();
+        Button button = nth == 0 ? named.LastOrDefault() : named.ElementAtOrDefault(nth - 1);
         if (button == null)
         {
             return "no button " + name;
