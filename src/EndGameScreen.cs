@@ -207,7 +207,7 @@ public class EndGameScreen : SimpleMenu<EndGameScreen>
 
 	public void TournamentSave()
 	{
-		// The UI is disabled while the ad plays and enabled again by the ad's closing callback.
+		// The UI is disabled while the ad plays and enabled again when its result comes back.
 		UI.ToggleUI(gameObject, false);
 
 		if (ApplicationPlatform.IsEditor())
@@ -230,6 +230,7 @@ public class EndGameScreen : SimpleMenu<EndGameScreen>
 
 	void FinishSaveTournament(bool success)
 	{
+		UI.ToggleUI(gameObject, true);
 		if (success)
 		{
 			_tournamentSaved = true;
