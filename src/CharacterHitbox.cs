@@ -21,14 +21,14 @@ public class CharacterHitbox: MonoBehaviour
         rigi.isKinematic = true;
     }
 
-    public void StickDamage(Vector3 position, CharacterData attacker, WeaponData weapon)
+    public void StickDamage(Vector3 position, CharacterData attacker, WeaponData weapon, bool from_bot)
     {
-        _character.Hit(position, attacker, weapon);
+        _character.Hit(position, attacker, weapon, from_bot);
     }
 
-    public void SplashDamage(Vector3 position, CharacterData attacker, WeaponData weapon)
+    public void SplashDamage(Vector3 position, CharacterData attacker, WeaponData weapon, bool from_bot)
     {
-        _character.Hit(position, attacker, weapon);
+        _character.Hit(position, attacker, weapon, from_bot);
     }
 
     void OnCollisionEnter2D(Collision2D other)

@@ -115,7 +115,7 @@ public class Projectile : MonoBehaviour
         }
         else
         {
-            target.GetComponent<CharacterHitbox>().StickDamage(transform.position, Attacker, WeaponData);
+            target.GetComponent<CharacterHitbox>().StickDamage(transform.position, Attacker, WeaponData, AttackerIsBot);
             Finish();
         }
     }
@@ -126,7 +126,7 @@ public class Projectile : MonoBehaviour
         {
             if (Vector3.Distance(hitbox.transform.position, transform.position) < WeaponData.SplashRadius)
             {
-                hitbox.SplashDamage(transform.position, Attacker, WeaponData);
+                hitbox.SplashDamage(transform.position, Attacker, WeaponData, AttackerIsBot);
             }
         }
         Finish();
