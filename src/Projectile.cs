@@ -126,7 +126,9 @@ public class Projectile : MonoBehaviour
         {
             if (Vector3.Distance(hitbox.transform.position, transform.position) < WeaponData.SplashRadius)
             {
-                hitbox.SplashDamage(transform.position, Attacker, WeaponData, AttackerIsBot);
+                // Only the player's splash on the bot is the player's hit; a thrower's splash on
+                // itself is not (ducks mode has no battle to count it in).
+                hitbox.SplashDamage(transform.position, Attacker, WeaponData, AttackerIsBot || !hitbox.GetComponent<Character>().IsBot);
             }
         }
         Finish();
