@@ -354,16 +354,20 @@ public static class BattleContent
         PauseMenu(canvas.transform, ducks, "PauseGame", "ResumeGame", "ExitBattle");
     }
 
-    // Boxes that burst when hit hard, and a weapon that a drag's release flings toward the finger.
+    // The chosen character beside a weapon that a drag's release flings toward the finger, and
+    // boxes that burst when hit hard, side by side: the physics stacks no boxes.
     static void BuildBoxesScene()
     {
         MainCamera(0f, 0f);
         Ui.Text("Hint", Ui.Canvas("BoxesUI").transform, "Release a drag to throw at the boxes");
         Floor(-4.5f);
+        GameObject character = Ui.Node("Character", null);
+        character.transform.position = new Vector3(-6f, -4f, 0f);
+        character.AddComponent<CurrentCharacterShowcase>().UpdateCharacter(false);
         for (int i = 0; i < 3; i++)
         {
             GameObject box = Ui.Node("Box", null);
-            box.transform.position = new Vector3(4f, -3.5f + i, 0f);
+            box.transform.position = new Vector3(3f + 1.5f * i, -3.5f, 0f);
             box.AddComponent<SpriteRenderer>().sprite = Art("Box");
             box.AddComponent<Rigidbody2D>();
             box.AddComponent<BoxCollider2D>();
