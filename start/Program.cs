@@ -105,7 +105,7 @@ public static class Program
             }
             foreach (Button button in canvas.GetComponentsInChildren<Button>())
             {
-                lines.Add("  [" + button.name + "]" + (button.interactable ? string.Empty : " (can't be tapped)"));
+                lines.Add("  [" + button.name + "]" + (Tappable(button) ? string.Empty : " (can't be tapped)"));
             }
         }
         return lines.Count == 0 ? "nothing open" : string.Join(Environment.NewLine, lines);
@@ -119,7 +119,7 @@ public static class Program
         {
             return "no button " + name;
         }
-        if (!button.interactable)
+        if (!Tappable(button))
         {
             return name + " can't be tapped";
         }
@@ -134,6 +134,12 @@ public static class Program
         }
         EngineHost.Step();
         return "tapped " + name;
+    }
+
+    // As in Unity, a disabled Button component takes no clicks, whatever its interactable.
+    static bool Tappable(Button button)
+    {
+        return button.interactable && button.enabled;
     }
 
     // Touch down at the first point, moved over a few frames, released at the second.
