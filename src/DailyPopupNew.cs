@@ -88,6 +88,7 @@ public class DailyPopupNew : MonoBehaviour
 	
     public void Give2XGoldReward(bool success)
     {
+		UI.ToggleUI(gameObject, true);
 		// The first grant always happens, with no callback.
 		_currentPrize.GiveToPlayer(false, null);   
 	    
