@@ -191,6 +191,8 @@ public static class Assets
                 MinMatches = 5
             }
         };
+        // Before the first deal's MinMatches: a current deal stops the double-gold battle count.
+        shop.DoubleGoldMatches = 2;
         shop.SubscriptionItems = new[]
         {
             new SubscriptionItem { Name = "diamond_membership", Id = "diamond_membership_weekly" }
