@@ -38,15 +38,14 @@ public class DebugMenuManager : MonoBehaviour
 
     public void ChangeGold(int value)
     {
-        // Zero and negative values both go to RemoveGold, and the value is passed through with its
-        // sign.
+        // Zero and negative values go to RemoveGold, which takes the amount to take away.
         if (value > 0)
         {
             Singleton<Player>.Instance.AddGold(value, true);
         }
         else
         {
-            Singleton<Player>.Instance.RemoveGold(value);
+            Singleton<Player>.Instance.RemoveGold(-value);
         }
     }
 
