@@ -27,6 +27,13 @@ namespace EasyMobile
             get { return _ironSourceClient; }
         }
 
+        // Host side: a new run of the app has no ad loaded; the handlers stay, as the game
+        // subscribes them once.
+        internal static void Reset()
+        {
+            _interstitialReady = _rewardedReady = false;
+        }
+
         public static void ShowBannerAd(BannerAdPosition position)
         {
             Debug.Log("Advertising.ShowBannerAd " + position);

@@ -44,6 +44,16 @@ namespace EasyMobile
             PurchaseCompleted?.Invoke(GetIAPProductByName(productName));
         }
 
+        // Host side: a new run of the app starts with no products, no handlers and no store.
+        internal static void Reset()
+        {
+            _products.Clear();
+            _initialized = false;
+            InitializeSucceeded = InitializeFailed = null;
+            PurchaseCompleted = PurchaseFailed = null;
+            RestoreCompleted = RestoreFailed = null;
+        }
+
         // The store is reachable whenever the network is.
         public static void InitializePurchasing()
         {

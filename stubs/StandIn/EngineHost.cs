@@ -32,12 +32,15 @@ namespace StandIn
         }
 
         // Destroys every object (scenes, DontDestroyOnLoad, prefabs), clears registries, timers,
-        // coroutines, input and time; PlayerPrefs then persist in saveFolder.
+        // coroutines, input, time and the store's and ads' state; PlayerPrefs then persist in saveFolder.
         public static void Reset(string saveFolder)
         {
             World.Reset();
             SceneManager.Reset();
             Input.Reset();
+            EasyMobile.InAppPurchasing.Reset();
+            EasyMobile.Advertising.Reset();
+            EasyMobile.Notifications.Scheduled.Clear();
             PlayerPrefs.Load(saveFolder);
             Time.time = 0f;
             Time.fixedDeltaTime = 0.02f;

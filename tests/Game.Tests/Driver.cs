@@ -1,0 +1,114 @@
+using System;
+using System.IO;
+using System.Linq;
+using StandIn;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test gets a fresh engine with the start program's content on its own save folder, and
+/// drives it with the start program's commands; the log is captured.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+    readonly string _folder = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+    bool _offline;
+    protected readonly StringWriter Log = new StringWriter();
+
+    protected GameTest()
+    {
+        EngineHost.Log = Log;
+        // The string table is static and loaded once; each run starts in the default language.
+        LanguageSettings.CurrentLanguage = "en";
+    }
+
+    protected static GameManager Game => Singleton<GameManager>.Instance;
+    protected static StatisticsManager Stats => Singleton<StatisticsManager>.Instance;
+    protected static Player Player => Singleton<Player>.Instance;
+    protected static BattleConfiguration Config => Singleton<BattleConfiguration>.Instance;
+    protected static BattleManager Battle => BattleManager.Instance;
+
+    // The engine set up on the save folder: saved keys may be written before Launch.
+    protected void Setup(bool offline = true)
+    {
+        _offline = offline;
+        if (!offline && Environment.GetEnvironmentVariable("STANDIN_HOSTS") == null)
+        {
+            Environment.SetEnvironmentVariable("STANDIN_HOSTS", "game-config.example=" + GameConfigServer.Start());
+        }
+        StartGame.Setup(_folder, offline);
+    }
+
+    // The preload scene, then frames until the main menu is open.
+    protected void Launch()
+    {
+        SceneManager.LoadScene(DebugScenes.Preload);
+        Until(() => MainMenuScreen.Instance != null, 10);
+    }
+
+    // The app quit and started again on the same save.
+    protected void Relaunch()
+    {
+        EngineHost.Quit();
+        Setup(_offline);
+        Launch();
+    }
+
+    // A returning player at the main menu: tutorial done, the first character open.
+    protected void Menu(bool offline = true, int matches = 1, int gold = 0)
+    {
+        Setup(offline);
+        CustomPlayerPrefs.SetBool("TutorialStarted", true);
+        CustomPlayerPrefs.SetBool("FirstRun", false);
+        CustomPlayerPrefs.SetInt("MatchesCount", matches);
+        CustomPlayerPrefs.SetInt("Gold", gold);
+        Resources.Load<GameSettings>("GameSettings").Characters[0].Opened = true;
+        Launch();
+    }
+
+    // From the main menu, a classic battle up to the player's first turn.
+    protected void StartBattle()
+    {
+        Do("tap Play", "tap Fight");
+        Until(() => Battle != null && Battle.CurrentPlayer == Battle.PlayerA, 15);
+    }
+
+    // The battle ends as BattleManager ends it, and the main menu opens its end screen.
+    protected void EndBattle(bool won)
+    {
+        Battle.EndGame(won);
+        Until(() => EndGameScreen.Instance != null && EndGameScreen.Instance.gameObject.activeInHierarchy, 30);
+    }
+
+    // Frames until the condition holds, at most that much game time.
+    protected static void Until(Func<bool> condition, float seconds)
+    {
+        for (float t = 0; t < seconds && !condition(); t += 0.1f)
+        {
+            EngineHost.Run(0.1f);
+        }
+        Assert.True(condition());
+    }
+
+    protected static string Do(params string[] commands)
+    {
+        return string.Join("\n", commands.Select(Program.Answer));
+    }
+
+    protected static string Screen()
+    {
+        return Program.Answer("screen");
+    }
+
+    public void Dispose()
+    {
+        EngineHost.Log = Console.Out;
+        if (Directory.Exists(_folder))
+        {
+            Directory.Delete(_folder, true);
+        }
+    }
+}
