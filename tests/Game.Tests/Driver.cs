@@ -73,7 +73,7 @@ public abstract class GameTest : IDisposable
     protected void StartBattle()
     {
         Do("tap Play", "tap Fight");
-        Until(() => Battle != null && Battle.CurrentPlayer == Battle.PlayerA, 15);
+        Until(() => Battle != null && Battle.CurrentPlayer != null && Battle.CurrentPlayer == Battle.PlayerA, 15);
     }
 
     // The battle ends as BattleManager ends it, and the main menu opens its end screen.
