@@ -78,9 +78,7 @@ public class BattleTests : GameTest
         Until(() => EndGameScreen.Instance != null, 30);
         Assert.False(Config.PlayerWon);
         Assert.Equal(1, Stats.LosesCount);
-        string screen = Screen();
-        Assert.Contains("\"You Lost!\"", screen);
-        int gold = int.Parse(screen.Split("\"+")[1].Split(' ')[0]);
+        int gold = EndScreenGold("You Lost!");
         Assert.InRange(gold, 200, 300);
         Assert.Equal(0, gold % 10);
         Assert.Equal(0, Player.Gold);
@@ -110,9 +108,7 @@ public class BattleTests : GameTest
         StartBattle();
         EndBattle(true);
         Assert.Equal((1, 2), (Stats.WinsCount, Stats.MatchesCount));
-        string screen = Screen();
-        Assert.Contains("\"You Won!\"", screen);
-        int gold = int.Parse(screen.Split("\"+")[1].Split(' ')[0]);
+        int gold = EndScreenGold("You Won!");
         Assert.InRange(gold, 600, 700);
         Assert.Equal(50, Player.Gold);
         Do("wait 3", "tap Skip");

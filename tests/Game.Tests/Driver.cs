@@ -83,6 +83,14 @@ public abstract class GameTest : IDisposable
         Until(() => EndGameScreen.Instance != null && EndGameScreen.Instance.gameObject.activeInHierarchy, 30);
     }
 
+    // The end screen's title, and the gold it shows.
+    protected static int EndScreenGold(string title)
+    {
+        string screen = Screen();
+        Assert.Contains("\"" + title + "\"", screen);
+        return int.Parse(screen.Split("\"+")[1].Split(' ')[0]);
+    }
+
     // Frames until the condition holds, at most that much game time.
     protected static void Until(Func<bool> condition, float seconds)
     {
