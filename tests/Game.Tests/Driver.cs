@@ -58,13 +58,14 @@ public abstract class GameTest : IDisposable
     }
 
     // A returning player at the main menu: tutorial done, the first character open.
-    protected void Menu(bool offline = true, int matches = 1, int gold = 0)
+    protected void Menu(bool offline = true, int matches = 1, int gold = 0, int wins = 0)
     {
         Setup(offline);
         CustomPlayerPrefs.SetBool("TutorialStarted", true);
         CustomPlayerPrefs.SetBool("FirstRun", false);
         CustomPlayerPrefs.SetInt("MatchesCount", matches);
         CustomPlayerPrefs.SetInt("Gold", gold);
+        CustomPlayerPrefs.SetInt("WinsCount", wins);
         Resources.Load<GameSettings>("GameSettings").Characters[0].Opened = true;
         Launch();
     }
@@ -101,9 +102,12 @@ public abstract class GameTest : IDisposable
         Assert.True(condition());
     }
 
+    // The commands' answers; a tap that finds no button to tap fails the test.
     protected static string Do(params string[] commands)
     {
-        return string.Join("\n", commands.Select(Program.Answer));
+        string[] answers = commands.Select(Program.Answer).ToArray();
+        Assert.DoesNotContain(answers, a => a.StartsWith("no button") || a.EndsWith("can't be tapped"));
+        return string.Join("\n", answers);
     }
 
     protected static string Screen()
