@@ -19,8 +19,7 @@ public class TournamentAndConfigTests : GameTest
     {
         Menu(offline: false, wins: 10);
         Assert.Contains("\"Win the Rookie Cup first\"", Do("tap Tournament", "screen"));
-        UnityEngine.Object.FindObjectsOfType<TournamentButton>().First(b => b.Title.text == "Rookie Cup").Button.onClick.Invoke();
-        Do("tap Fight");
+        Do("tap TournamentButton(Clone) 1", "tap Fight");
         WinRound("z_cowboy");
         Assert.Equal(1, Config.Tournament.CurrentOpponentIndex);
         Do("tap SaveTournament", "tap ExitTournament");
