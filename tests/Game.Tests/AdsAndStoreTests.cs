@@ -162,8 +162,8 @@ public class AdsAndStoreTests : GameTest
         // The store owns no membership afterwards, so none runs and the ads stay.
         Assert.False(Stats.IsDiamondMembershipSubscribed || Stats.AdsRemoved);
 
-        Do("tap Settings", "tap CodeR", "tap CodeR", "tap CodeL", "tap CodeR", "tap CodeL", "tap CodeL", "tap CodeL",
-            "tap DebugSubscription", "tap ForceSubscribe", "tap BackToDebugMenu", "tap ReturnToMenu");
+        OpenDebugMenu();
+        Do("tap DebugSubscription", "tap ForceSubscribe", "tap BackToDebugMenu", "tap ReturnToMenu");
         Until(() => MainMenuScreen.Instance != null, 2);
         Assert.True(Stats.AdsRemoved);
         Assert.DoesNotContain("[VIP]", Screen());

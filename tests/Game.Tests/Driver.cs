@@ -70,6 +70,12 @@ public abstract class GameTest : IDisposable
         Launch();
     }
 
+    // From the main menu, the settings' secret code to the debug menu.
+    protected static string OpenDebugMenu()
+    {
+        return Do("tap Settings", "tap CodeR", "tap CodeR", "tap CodeL", "tap CodeR", "tap CodeL", "tap CodeL", "tap CodeL");
+    }
+
     // From the main menu, a classic battle up to the player's first turn.
     protected void StartBattle()
     {

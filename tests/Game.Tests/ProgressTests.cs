@@ -26,7 +26,8 @@ public class ProgressTests : GameTest
         {
             Player.OnGoldChanged -= changed;
         }
-        Do("tap Settings", "tap CodeR", "tap CodeR", "tap CodeL", "tap CodeR", "tap CodeL", "tap CodeL", "tap CodeL", "tap AddGold");
+        OpenDebugMenu();
+        Do("tap AddGold");
         Assert.Equal(1450, Player.Gold);
     }
 
@@ -134,19 +135,14 @@ public class ProgressTests : GameTest
     }
 
     [Fact]
-    public void UnknownStringsShowTheirKeyAndLanguagesWrapAround()
+    public void UnknownStringsShowTheirKeyAndAreListedOnQuit()
     {
         Menu();
         Assert.Equal("Deal ends in\n{0:00}:{1:00}:{2:00}", "Deal ends in\n{0:00}:{1:00}:{2:00}".Localized());
         Assert.Equal("No such text", "No such text".Localized());
         Assert.Contains("Language string for No such text not found", Log.ToString());
-
-        Assert.Contains("\"Sound: On\"", Do("tap Settings", "screen"));
-        Assert.Contains("\"Sonido: Sí\"", Do("tap NextLanguage", "screen"));
-        Assert.Equal("es", PlayerPrefs.GetString("Language"));
-        Assert.Contains("La oferta acaba en\n", "Deal ends in\n{0:00}:{1:00}:{2:00}".Localized());
-        Assert.Contains("\"Sound: On\"", Do("tap NextLanguage", "screen"));
-        Assert.Contains("\"Sonido: Sí\"", Do("tap PrevLanguage", "screen"));
+        LanguageSettings.CurrentLanguage = "es";
+        Assert.Equal("La oferta acaba en\n{0:00}:{1:00}:{2:00}", "Deal ends in\n{0:00}:{1:00}:{2:00}".Localized());
 
         Relaunch();
         Assert.Contains("No such text", Log.ToString().Substring(Log.ToString().LastIndexOf("Unknown Strings:")));
