@@ -1,0 +1,69 @@
+using System;
+using EasyMobile;
+using Xunit;
+
+/// <summary>
+/// The bonus jobs of the main menu (daily prize, bonus chest, deals), one each, ending on their
+/// result.
+/// </summary>
+public class BonusJobTests : GameTest
+{
+    [Fact]
+    public void TheDailyPrizeDoublesForAnAdAndTomorrowsComesForAnother()
+    {
+        Menu(offline: false);
+        // As a battle leaves it: a rewarded ad loaded.
+        GameAdManager.PreloadReward();
+        Do("tap Daily", "tap ClaimX2");
+        Assert.Equal(200, Player.Gold);
+        GameAdManager.PreloadReward();
+        Do("tap UnlockNextDay", "tap Claim", "wait 0.1");
+        Assert.Equal(400, Player.Gold);
+        Assert.Equal(2, Game.Config.ChestAndDaily.Daily.CurrentDay);
+        Assert.DoesNotContain("DailyPopupNew", Screen());
+    }
+
+    [Fact]
+    public void TheBoostOpensTheBonusChestBeforeItsTimeForAnAd()
+    {
+        Menu(offline: false);
+        CustomPlayerPrefs.SetDateTime("Daily", DateTime.Now.AddHours(2));
+        Do("wait 0.1", "tap Chest", "wait 5", "tap Collect", "wait 0.1");
+        int gold = Player.Gold;
+        Assert.True(gold > 0 || Game.Config.GameSettings.GetCharacter("z_cowboy").Opened);
+        GameAdManager.PreloadReward();
+        Do("tap Wait", "tap OpenNow", "wait 5", "tap Collect", "wait 0.1");
+        Assert.Contains("place ads=open chest skip time", Log.ToString());
+        // Locked for two openings, one of them this.
+        Assert.Equal(1, CustomPlayerPrefs.GetInt("Chest_" + MenuContent.BonusChest + "Lock"));
+        Assert.InRange(Game.Config.ChestAndDaily.GetChest(MenuContent.BonusChest).TimeToChest().TotalSeconds, 50, 60);
+    }
+
+    [Fact]
+    public void ADealOfferedAfterABattleGivesItsRewardsWhenBought()
+    {
+        Menu(offline: false, gold: 0);
+        Game.Config.Shop.GetDealByName("deal_starter").AddBattle();
+        Game.Config.Shop.GetDealByName("deal_starter").AddBattle();
+        StartBattle();
+        EndBattle(true);
+        int battleGold = EndScreenGold("You Won!");
+        Assert.Contains("\"Starter deal\"", Do("wait 3", "tap Skip", "screen"));
+        Do("tap BuyDeal");
+        Assert.Contains("Purchase deal_starter: not paid", Log.ToString());
+        InAppPurchasing.CompletePurchase("deal_starter");
+        Assert.Equal(battleGold + 3000, Player.Gold);
+        Assert.True(Game.Config.GameSettings.GetCharacter("z_cowboy").Opened);
+    }
+
+    [Fact]
+    public void DoubleGoldIsOfferedAfterItsNumberOfBattles()
+    {
+        Menu(offline: false);
+        CustomPlayerPrefs.SetInt("Deal_DoubleGold_Battles", 9);
+        StartBattle();
+        EndBattle(false);
+        Assert.Contains("\"Double gold from every battle\"", Do("wait 3", "tap Skip", "screen"));
+        Assert.Equal(0, Game.Config.Shop.DoubleGoldBattles());
+    }
+}
