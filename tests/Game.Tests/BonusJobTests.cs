@@ -29,8 +29,7 @@ public class BonusJobTests : GameTest
         Menu(offline: false);
         CustomPlayerPrefs.SetDateTime("Daily", DateTime.Now.AddHours(2));
         Do("wait 0.1", "tap Chest", "wait 5", "tap Collect", "wait 0.1");
-        int gold = Player.Gold;
-        Assert.True(gold > 0 || Game.Config.GameSettings.GetCharacter("z_cowboy").Opened);
+        Assert.True(Game.Config.ChestAndDaily.GetChest(MenuContent.BonusChest).TimeToChest().TotalSeconds > 0);
         GameAdManager.PreloadReward();
         Do("tap Wait", "tap OpenNow", "wait 5", "tap Collect", "wait 0.1");
         Assert.Contains("place ads=open chest skip time", Log.ToString());
