@@ -42,11 +42,11 @@ public abstract class GameTest : IDisposable
         StartGame.Setup(_folder, offline);
     }
 
-    // The preload scene, then frames until the main menu is open.
-    protected void Launch()
+    // The preload scene, then frames until the main menu is open, or what else is awaited.
+    protected void Launch(Func<bool> until = null)
     {
         SceneManager.LoadScene(DebugScenes.Preload);
-        Until(() => MainMenuScreen.Instance != null, 10);
+        Until(until ?? (() => MainMenuScreen.Instance != null), 10);
     }
 
     // The app quit and started again on the same save.
@@ -61,13 +61,18 @@ public abstract class GameTest : IDisposable
     protected void Menu(bool offline = true, int matches = 1, int gold = 0, int wins = 0)
     {
         Setup(offline);
+        Returning(matches, gold, wins);
+        Launch();
+    }
+
+    protected static void Returning(int matches = 1, int gold = 0, int wins = 0)
+    {
         CustomPlayerPrefs.SetBool("TutorialStarted", true);
         CustomPlayerPrefs.SetBool("FirstRun", false);
         CustomPlayerPrefs.SetInt("MatchesCount", matches);
         CustomPlayerPrefs.SetInt("Gold", gold);
         CustomPlayerPrefs.SetInt("WinsCount", wins);
         Resources.Load<GameSettings>("GameSettings").Characters[0].Opened = true;
-        Launch();
     }
 
     // From the main menu, the settings' secret code to the debug menu.
@@ -80,13 +85,27 @@ public abstract class GameTest : IDisposable
     protected void StartBattle()
     {
         Do("tap Play", "tap Fight");
-        Until(() => Battle != null && Battle.CurrentPlayer != null && Battle.CurrentPlayer == Battle.PlayerA, 15);
+        Until(PlayersTurn, 15);
     }
 
-    // The battle ends as BattleManager ends it, and the main menu opens its end screen.
+    protected static bool PlayersTurn()
+    {
+        return Battle != null && Battle.CurrentPlayer != null && Battle.CurrentPlayer == Battle.PlayerA;
+    }
+
+    // The battle ends as BattleManager ends it (a loss as the player's fatal hit leaves it, with
+    // whatever follows), and the main menu opens its end screen.
     protected void EndBattle(bool won)
     {
-        Battle.EndGame(won);
+        if (won)
+        {
+            Battle.EndGame(true);
+        }
+        else
+        {
+            Battle.PlayerA.Health = 0;
+            Battle.CheckForEndGame();
+        }
         Until(() => EndGameScreen.Instance != null && EndGameScreen.Instance.gameObject.activeInHierarchy, 30);
     }
 

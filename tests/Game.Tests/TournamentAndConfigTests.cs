@@ -8,7 +8,7 @@ public class TournamentAndConfigTests : GameTest
     // The tournament's battle against its current opponent, won.
     void WinRound(string opponent)
     {
-        Until(() => Battle != null && Battle.CurrentPlayer != null && Battle.CurrentPlayer == Battle.PlayerA, 20);
+        Until(PlayersTurn, 20);
         Assert.Equal(opponent, Battle.PlayerB._settings.Name);
         Assert.Equal(60, Battle.PlayerB.MaxHealth);
         EndBattle(true);

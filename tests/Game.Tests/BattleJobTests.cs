@@ -1,0 +1,141 @@
+using System.Globalization;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+/// <summary>
+/// The jobs that start or end in a battle, one each, ending on their result.
+/// </summary>
+public class BattleJobTests : GameTest
+{
+    // The tutorial's best-shot helper followed: a full-power drag back along its angle.
+    static void ThrowBestShot()
+    {
+        Do("wait 1");
+        float angle = Battle.AimController.TutotialAngle * Mathf.Deg2Rad;
+        Do(string.Format(CultureInfo.InvariantCulture, "drag 1200 700 {0} {1}", 1200 - 528 * Mathf.Sin(angle), 700 - 528 * Mathf.Cos(angle)));
+    }
+
+    [Fact]
+    public void LaunchShowsTheSplashUntilTheConfigAndStoreAreReady()
+    {
+        Setup(offline: false);
+        Returning();
+        SceneManager.LoadScene(DebugScenes.Preload);
+        Assert.Contains("\"Loading...\"", Do("wait 1", "screen"));
+        Launch();
+        Assert.Contains(">> Game Settings Updated", Log.ToString());
+        Assert.Equal(1, Stats.TotalSessionCount);
+        Relaunch();
+        Assert.Equal(2, Stats.TotalSessionCount);
+        Assert.Contains("Analytics Start app", Log.ToString());
+    }
+
+    [Fact]
+    public void TheFirstRunIsATutorialDuelEndingOnAFreeChest()
+    {
+        Setup();
+        Launch(PlayersTurn);
+        Assert.True(Config.IsTutorial);
+        Assert.Equal(1, Battle.PlayerB.MaxHealth);
+        ThrowBestShot();
+        Until(() => Battle.PlayerB.InFatality, 10);
+        ThrowBestShot();
+        Until(() => EndGameScreen.Instance != null, 30);
+        Do("tap OpenFirstChest", "wait 6", "tap Collect", "wait 0.1");
+        Assert.Contains("Open Chest {place=end_game", Log.ToString());
+        Assert.Equal(1, Stats.WinsCount);
+        Assert.StartsWith("MainMenuScreen", Screen());
+    }
+
+    [Fact]
+    public void ABattleTakesTurnsUntilThePlayerLeaves()
+    {
+        Menu();
+        StartBattle();
+        Do("drag 1000 600 800 400");
+        Until(() => Battle.CurrentPlayer == Battle.PlayerB, 10);
+        Until(PlayersTurn, 20);
+        Assert.Equal(1, Config.Hits + Config.Misses);
+        Do("tap Pause", "tap Exit");
+        Until(() => MainMenuScreen.Instance != null, 2);
+        Assert.Equal(1, CustomPlayerPrefs.GetInt("BattlesSinceAd"));
+    }
+
+    [Fact]
+    public void AnAdGivesTheSecondChance()
+    {
+        Menu(offline: false);
+        StartBattle();
+        Battle.PlayerA.Health = 0;
+        Battle.CheckForEndGame();
+        Do("tap WatchAd");
+        Assert.Equal(40, Battle.PlayerA.Health);
+        Assert.Contains("place ads=second chance", Log.ToString());
+        Assert.False(Config.GameEnded);
+    }
+
+    [Fact]
+    public void TheEndScreenOpensAChestForAnAd()
+    {
+        Menu(offline: false);
+        StartBattle();
+        EndBattle(true);
+        int gold = EndScreenGold("You Won!");
+        Do("tap WatchAd", "wait 6", "tap Collect", "wait 0.1");
+        Assert.Contains("Open Chest {place=end_game", Log.ToString());
+        Assert.True(Player.Gold >= gold);
+        Assert.StartsWith("MainMenuScreen", Screen());
+    }
+
+    [Fact]
+    public void OnlineBattlesFindABotThatPlaysLikeAPersonWithoutSecondChances()
+    {
+        Menu(offline: false, wins: 15);
+        Assert.Contains("Searching for opponent...", Do("tap OnlinePVP", "tap Fight", "screen"));
+        Until(PlayersTurn, 15);
+        Assert.True(Battle.PlayerB.GetComponent<BotAI>().RealBot);
+        Battle.PlayerA.Health = 0;
+        Battle.CheckForEndGame();
+        Assert.DoesNotContain("[WatchAd]", Screen());
+    }
+
+    [Fact]
+    public void ALostTournamentRoundIsPlayedAgain()
+    {
+        Menu(wins: 10);
+        Do("tap Tournament", "tap TournamentButton(Clone) 1", "tap Fight");
+        Until(PlayersTurn, 20);
+        EndBattle(false);
+        Assert.Equal(0, EndScreenGold("You Lost!"));
+        Do("tap NextRound");
+        Until(PlayersTurn, 20);
+        Assert.Equal("z_cowboy", Battle.PlayerB._settings.Name);
+    }
+
+    [Fact]
+    public void InterstitialsFollowEverySecondBattleAndBannersShowInBattle()
+    {
+        Menu(offline: false, matches: 5);
+        for (int i = 0; i < 2; i++)
+        {
+            StartBattle();
+            Do("tap Pause", "tap Exit");
+            Until(() => MainMenuScreen.Instance != null, 2);
+        }
+        Assert.Contains("Advertising.ShowBannerAd", Log.ToString());
+        string log = Log.ToString();
+        Assert.Equal(log.IndexOf("place ads=battle exit, type=interstitial"), log.LastIndexOf("place ads=battle exit, type=interstitial"));
+        Assert.NotEqual(-1, log.IndexOf("place ads=battle exit, type=interstitial"));
+    }
+
+    [Fact]
+    public void AnalyticsReportTheEndOfABattle()
+    {
+        Menu();
+        StartBattle();
+        EndBattle(true);
+        Assert.Contains("Analytics End game {", Log.ToString());
+        Assert.Contains("result game=win", Log.ToString());
+    }
+}
