@@ -138,4 +138,20 @@ public class BattleJobTests : GameTest
         Assert.Contains("Analytics End game {", Log.ToString());
         Assert.Contains("result game=win", Log.ToString());
     }
+
+    [Fact]
+    public void TheDucksRoundEndsWhenItsClockRunsOutAndPaysPerDuck()
+    {
+        Menu(wins: 5);
+        Do("tap Birds", "tap Fight", "wait 2");
+        Assert.Equal(BattleTypeEnum.Ducks, Config.BattleType);
+        // The player's weapon let go just beside the first duck, flying at it.
+        Until(() => Object.FindObjectOfType<DuckEnemy>() != null, 10);
+        Vector3 duck = Object.FindObjectOfType<DuckEnemy>().transform.position;
+        Release(Player.CurrentCharacter.WeaponData, duck + new Vector3(-0.7f, 0f, 0f), new Vector3(20f, 0f, 0f));
+        Assert.Equal(1, Config.Hits);
+        // The clock's minute, then the second chance's seven seconds unanswered.
+        Until(() => EndGameScreen.Instance != null, 80);
+        Assert.Equal(5 * Config.Hits, EndScreenGold("You Won!"));
+    }
 }

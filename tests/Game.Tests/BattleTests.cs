@@ -4,18 +4,9 @@ using Xunit;
 
 public class BattleTests : GameTest
 {
-    // The player's weapon let go at that point with that velocity, as a throw would.
     static void Throw(string weapon, Vector3 from, Vector3 velocity)
     {
-        WeaponData data = Game.Config.GameSettings.Characters.Select(c => c.WeaponData).First(w => w.name == weapon);
-        GameObject thrown = Object.Instantiate(data.WeaponPrefab, from, Quaternion.identity);
-        Projectile projectile = thrown.GetComponent<Projectile>();
-        projectile.Attacker = Battle.PlayerA._settings;
-        projectile.WeaponData = data;
-        projectile.BattleManager = Battle;
-        thrown.GetComponent<Rigidbody2D>().isKinematic = false;
-        projectile.Fire(velocity, 1f, 0f);
-        Do("wait 0.5");
+        Release(Game.Config.GameSettings.Characters.Select(c => c.WeaponData).First(w => w.name == weapon), from, velocity);
     }
 
     // An axe flying at the bot's part from 0.8 units to its left.

@@ -109,6 +109,19 @@ public abstract class GameTest : IDisposable
         Until(() => EndGameScreen.Instance != null && EndGameScreen.Instance.gameObject.activeInHierarchy, 30);
     }
 
+    // The player's weapon let go at that point with that velocity, as a throw releases it.
+    protected static void Release(WeaponData weapon, Vector3 from, Vector3 velocity)
+    {
+        GameObject thrown = UnityEngine.Object.Instantiate(weapon.WeaponPrefab, from, Quaternion.identity);
+        Projectile projectile = thrown.GetComponent<Projectile>();
+        projectile.Attacker = Player.CurrentCharacter;
+        projectile.WeaponData = weapon;
+        projectile.BattleManager = Battle;
+        thrown.GetComponent<Rigidbody2D>().isKinematic = false;
+        projectile.Fire(velocity, 1f, 0f);
+        Do("wait 0.5");
+    }
+
     // The end screen's title, and the gold it shows.
     protected static int EndScreenGold(string title)
     {
