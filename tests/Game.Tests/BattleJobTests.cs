@@ -1,4 +1,5 @@
 using System.Globalization;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -153,5 +154,16 @@ public class BattleJobTests : GameTest
         // The clock's minute, then the second chance's seven seconds unanswered.
         Until(() => EndGameScreen.Instance != null, 80);
         Assert.Equal(5 * Config.Hits, EndScreenGold("You Won!"));
+    }
+
+    [Fact]
+    public void ABoxHitHardEnoughBursts()
+    {
+        Menu();
+        Do("tap Play", "tap Boxes", "wait 1");
+        Assert.Equal(3, Object.FindObjectsOfType<ExplodableBox>().Length);
+        Do("drag 900 500 1392 162", "wait 1.2");
+        Assert.True(Object.FindObjectsOfType<ExplodableBox>().Length < 3);
+        Assert.NotEmpty(Object.FindObjectsOfType<Rigidbody2D>().Where(body => body.name == "Fragment"));
     }
 }

@@ -44,8 +44,10 @@ public class BattleTests : GameTest
         // health stops at zero.
         Do("wait 3");
         b.Health = 100;
+        int splashes = Stats.SplashDamageCount;
         Throw("Bomb", b.transform.position + new Vector3(1f, 0.5f, 0f), new Vector3(0f, -5f, 0f));
         Assert.InRange(b.Health, 85, 90);
+        Assert.Equal(splashes + 1, Stats.SplashDamageCount);
         b.Health = 5;
         Throw("Bomb", b.transform.position + new Vector3(1f, 0.5f, 0f), new Vector3(0f, -5f, 0f));
         Assert.Equal(0, b.Health);

@@ -18,7 +18,8 @@ public class BonusJobTests : GameTest
         Assert.Equal(200, Player.Gold);
         GameAdManager.PreloadReward();
         Do("tap UnlockNextDay", "tap Claim", "wait 0.1");
-        Assert.Equal(400, Player.Gold);
+        // The config's second day gives 150.
+        Assert.Equal(350, Player.Gold);
         Assert.Equal(2, Game.Config.ChestAndDaily.Daily.CurrentDay);
         Assert.DoesNotContain("DailyPopupNew", Screen());
     }
@@ -59,7 +60,7 @@ public class BonusJobTests : GameTest
     public void DoubleGoldIsOfferedAfterItsNumberOfBattles()
     {
         Menu(offline: false);
-        CustomPlayerPrefs.SetInt("Deal_DoubleGold_Battles", 9);
+        CustomPlayerPrefs.SetInt("Deal_DoubleGold_Battles", Game.Config.Shop.DoubleGoldMatches - 1);
         StartBattle();
         EndBattle(false);
         Assert.Contains("\"Double gold from every battle\"", Do("wait 3", "tap Skip", "screen"));

@@ -29,6 +29,8 @@ public class ProgressTests : GameTest
         OpenDebugMenu();
         Do("tap AddGold");
         Assert.Equal(1450, Player.Gold);
+        Do("tap RemoveGold");
+        Assert.Equal(450, Player.Gold);
     }
 
     [Fact]
