@@ -68,8 +68,7 @@ public class BattleJobTests : GameTest
     {
         Menu(offline: false);
         StartBattle();
-        Battle.PlayerA.Health = 0;
-        Battle.CheckForEndGame();
+        PlayerFalls();
         Do("tap WatchAd");
         Assert.Equal(40, Battle.PlayerA.Health);
         Assert.Contains("place ads=second chance", Log.ToString());
@@ -96,8 +95,7 @@ public class BattleJobTests : GameTest
         Assert.Contains("Searching for opponent...", Do("tap OnlinePVP", "tap Fight", "screen"));
         Until(PlayersTurn, 15);
         Assert.True(Battle.PlayerB.GetComponent<BotAI>().RealBot);
-        Battle.PlayerA.Health = 0;
-        Battle.CheckForEndGame();
+        PlayerFalls();
         Assert.DoesNotContain("[WatchAd]", Screen());
     }
 

@@ -59,14 +59,12 @@ public class BattleTests : GameTest
     {
         Menu(offline: false, gold: 300);
         StartBattle();
-        Battle.PlayerA.Health = 0;
-        Battle.CheckForEndGame();
+        PlayerFalls();
         Do("tap BuySecondChance");
         Assert.Equal(0, Player.Gold);
         Assert.Equal(40, Battle.PlayerA.Health);
 
-        Battle.PlayerA.Health = 0;
-        Battle.CheckForEndGame();
+        PlayerFalls();
         Assert.DoesNotContain("[WatchAd]", Screen());
         Until(() => EndGameScreen.Instance != null, 30);
         Assert.False(Config.PlayerWon);
@@ -84,8 +82,7 @@ public class BattleTests : GameTest
     {
         Menu(offline: false, gold: 299);
         StartBattle();
-        Battle.PlayerA.Health = 0;
-        Battle.CheckForEndGame();
+        PlayerFalls();
         string screen = Screen();
         Assert.Contains("[WatchAd]", screen);
         Assert.DoesNotContain("[BuySecondChance]", screen);

@@ -103,8 +103,7 @@ public abstract class GameTest : IDisposable
         }
         else
         {
-            Battle.PlayerA.Health = 0;
-            Battle.CheckForEndGame();
+            PlayerFalls();
         }
         Until(() => EndGameScreen.Instance != null && EndGameScreen.Instance.gameObject.activeInHierarchy, 30);
     }
@@ -120,6 +119,13 @@ public abstract class GameTest : IDisposable
         thrown.GetComponent<Rigidbody2D>().isKinematic = false;
         projectile.Fire(velocity, 1f, 0f);
         Do("wait 0.5");
+    }
+
+    // The player's health gone, as a fatal hit leaves it, and the check after the throw.
+    protected static void PlayerFalls()
+    {
+        Battle.PlayerA.Health = 0;
+        Battle.CheckForEndGame();
     }
 
     // The end screen's title, and the gold it shows.
