@@ -53,7 +53,7 @@ public class AdsAndStoreTests : GameTest
     }
 
     [Fact]
-    public void PricesComeFromTheStoreAndFallBackToTheConfiguredOnes()
+    public void PricesAndTheirCurrencyComeFromTheStore()
     {
         Menu(offline: false);
         Assert.Equal("$4.99", GameManager.GetProductLocalizedString("No_ads"));

@@ -8,7 +8,7 @@ public class ProgressTests : GameTest
     static ChestAndDailySettings Bonus => Game.Config.ChestAndDaily;
 
     [Fact]
-    public void GoldChangesReachTheLabelAndSavedGoldOutlivesTheApp()
+    public void GoldChangesAreAnnouncedAndShown()
     {
         Menu(gold: 500);
         int total = 0, change = 0;
