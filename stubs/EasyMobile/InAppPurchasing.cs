@@ -11,6 +11,8 @@ namespace EasyMobile
     {
         private static readonly List<IAPProduct> _products = new List<IAPProduct>();
         private static bool _initialized;
+        // Only what a test's own call completed; the store itself sells nothing.
+        private static readonly HashSet<string> _owned = new HashSet<string>();
 
         public static event Action InitializeSucceeded;
         public static event Action InitializeFailed;
@@ -41,6 +43,7 @@ namespace EasyMobile
         public static void CompletePurchase(string productName)
         {
             Debug.Log("InAppPurchasing: purchase of " + productName + " completed by the test");
+            _owned.Add(productName);
             PurchaseCompleted?.Invoke(GetIAPProductByName(productName));
         }
 
@@ -48,6 +51,7 @@ namespace EasyMobile
         internal static void Reset()
         {
             _products.Clear();
+            _owned.Clear();
             _initialized = false;
             InitializeSucceeded = InitializeFailed = null;
             PurchaseCompleted = PurchaseFailed = null;
@@ -90,7 +94,7 @@ namespace EasyMobile
 
         public static bool IsProductOwned(string productName)
         {
-            return false;
+            return _owned.Contains(productName);
         }
 
         public static IAPProduct GetIAPProductByName(string productName)

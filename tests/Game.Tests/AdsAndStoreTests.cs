@@ -159,8 +159,8 @@ public class AdsAndStoreTests : GameTest
         Assert.Equal(1000, Player.Gold);
         Assert.Equal(System.DateTime.Today, Stats.ClaimCoinsDiamondMembershipDateTime);
         Assert.DoesNotContain("Diamond Membership", Do("wait 0.1", "screen"));
-        // The store owns no membership afterwards, so none runs and the ads stay.
-        Assert.False(Stats.IsDiamondMembershipSubscribed || Stats.AdsRemoved);
+        // The store now owns the membership: it runs and the ads go.
+        Assert.True(Stats.IsDiamondMembershipSubscribed && Stats.AdsRemoved);
 
         OpenDebugMenu();
         Do("tap DebugSubscription", "tap ForceSubscribe", "tap BackToDebugMenu", "tap ReturnToMenu");

@@ -162,6 +162,6 @@ public class BattleJobTests : GameTest
         Assert.Equal(3, Object.FindObjectsOfType<ExplodableBox>().Length);
         Do("drag 900 500 1392 162", "wait 1.2");
         Assert.True(Object.FindObjectsOfType<ExplodableBox>().Length < 3);
-        Assert.NotEmpty(Object.FindObjectsOfType<Rigidbody2D>().Where(body => body.name == "Fragment"));
+        Assert.Contains(Object.FindObjectsOfType<Rigidbody2D>(), body => body.name == "Fragment");
     }
 }
