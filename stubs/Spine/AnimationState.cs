@@ -55,12 +55,6 @@ namespace Spine
             return entry;
         }
 
-        public void ClearTrack(int trackIndex)
-        {
-            if (trackIndex < _tracks.Count)
-                _tracks[trackIndex] = null;
-        }
-
         public TrackEntry GetCurrent(int trackIndex)
         {
             return trackIndex < _tracks.Count ? _tracks[trackIndex] : null;

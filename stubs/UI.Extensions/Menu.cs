@@ -55,10 +55,5 @@ namespace UnityEngine.UI.Extensions
         {
             Open();
         }
-
-        public static void Hide()
-        {
-            Close();
-        }
     }
 }

@@ -40,11 +40,6 @@ namespace UnityEngine
 
         public int layer { get; set; }
 
-        public bool activeSelf
-        {
-            get { return _activeSelf; }
-        }
-
         public bool activeInHierarchy
         {
             get { return _activeSelf && (transform._parent is null || transform._parent.gameObject.activeInHierarchy); }

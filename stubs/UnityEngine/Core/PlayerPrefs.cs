@@ -63,11 +63,6 @@ namespace UnityEngine
             _store.Strings.Remove(key);
         }
 
-        public static void DeleteAll()
-        {
-            _store = new Store();
-        }
-
         public static void Save()
         {
             if (_file == null)
