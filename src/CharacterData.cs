@@ -35,9 +35,12 @@ public class CharacterData : ScriptableObject
     public int GoldValue;
     public bool CanBeBoughtWithMoney;
 
+    /// <summary>
+    /// Saved once bought or given; a subscription character is also open while the membership runs.
+    /// </summary>
     public bool Opened
     {
-        get { return CustomPlayerPrefs.GetBool(Key("Opened")); }
+        get { return CustomPlayerPrefs.GetBool(Key("Opened")) || IsOpenBySubscription() && StatisticsManager.Instance.IsDiamondMembershipSubscribed; }
         set { CustomPlayerPrefs.SetBool(Key("Opened"), value); }
     }
 

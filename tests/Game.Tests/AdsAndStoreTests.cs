@@ -161,6 +161,7 @@ public class AdsAndStoreTests : GameTest
         Assert.DoesNotContain("Diamond Membership", Do("wait 0.1", "screen"));
         // The store now owns the membership: it runs and the ads go.
         Assert.True(Stats.IsDiamondMembershipSubscribed && Stats.AdsRemoved);
+        Assert.True(Character("z_baseballer").Opened);
 
         OpenDebugMenu();
         Do("tap DebugSubscription", "tap ForceSubscribe", "tap BackToDebugMenu", "tap ReturnToMenu");
@@ -177,7 +178,7 @@ public class AdsAndStoreTests : GameTest
         Stats.IsForceDiamondMembershipSubscribed = false;
         Stats.DiamondMembershipExpiredDate = System.DateTime.Now.AddMinutes(-1);
         Relaunch();
-        Assert.False(Stats.AdsRemoved);
+        Assert.False(Stats.AdsRemoved || Character("z_baseballer").Opened);
         Assert.Contains("[VIP]", Screen());
     }
 }
