@@ -137,6 +137,11 @@ public class EndGameScreen : SimpleMenu<EndGameScreen>
 				break;
 		}
 
+		if (Player.Instance.DoubleGold)
+		{
+			_goldValue *= 2;
+		}
+
 		BattleConfiguration.Instance.SendGameEndAnalytics();
 
 		// Shows the amount only; nothing is paid until Skip, TournamentNext or TournamentLeave

@@ -65,5 +65,15 @@ public class BonusJobTests : GameTest
         EndBattle(false);
         Assert.Contains("\"Double gold from every battle\"", Do("wait 3", "tap Skip", "screen"));
         Assert.Equal(0, Game.Config.Shop.DoubleGoldBattles());
+
+        // Bought, it doubles a won battle's pay.
+        InAppPurchasing.CompletePurchase("double_gold");
+        int before = Player.Gold;
+        StartBattle();
+        EndBattle(true);
+        int gold = EndScreenGold("You Won!");
+        Assert.InRange(gold, 1200, 1400);
+        Do("wait 3", "tap Skip");
+        Assert.Equal(before + gold, Player.Gold);
     }
 }
