@@ -13,10 +13,15 @@ public class Effect : MonoBehaviour
     }
 
     /// <summary>
-    /// Plays the effect's particles and removes it once they are done.
+    /// Plays the effect's particles and removes it once they are done; with blood off it goes at once.
     /// </summary>
     public void Fire()
     {
+        if (!CustomPlayerPrefs.GetBool("BloodEnabled", true))
+        {
+            Destroy(gameObject);
+            return;
+        }
         foreach (ParticleSystem particles in GetComponentsInChildren<ParticleSystem>())
         {
             particles.Play();

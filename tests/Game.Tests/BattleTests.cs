@@ -10,7 +10,7 @@ public class BattleTests : GameTest
     }
 
     // An axe flying at the bot's part from 0.8 units to its left.
-    static void ThrowAt(string part, float speed)
+    internal static void ThrowAt(string part, float speed)
     {
         Throw("Axe", Part(Battle.PlayerB.transform, part).position + new Vector3(-0.8f, 0f, 0f), new Vector3(speed, 0f, 0f));
     }
