@@ -316,6 +316,7 @@ public static class BattleContent
     static void BuildBattleScene()
     {
         Camera camera = MainCamera(0f, 0f);
+        Background();
         CameraController cameraControl = camera.gameObject.AddComponent<CameraController>();
         cameraControl.CharacterZoom = 4f;
         cameraControl.ProjectileZoom = 4.5f;
@@ -343,6 +344,7 @@ public static class BattleContent
     static void BuildDucksScene()
     {
         MainCamera(0f, 0f);
+        Background();
         Canvas canvas = Ui.Canvas("DucksUI");
         DucksManager ducks = Ui.Node("DucksManager", null).AddComponent<DucksManager>();
         ducks.TimerText = Ui.Text("Timer", canvas.transform);
@@ -352,6 +354,17 @@ public static class BattleContent
         ducks.LevelContainer = Ui.Node("LevelContainer", null).transform;
         ducks.AimController = Aim(canvas.transform);
         PauseMenu(canvas.transform, ducks, "PauseGame", "ResumeGame", "ExitBattle");
+    }
+
+    // The backdrop that moves against the camera, at half its pace.
+    static void Background()
+    {
+        GameObject background = Ui.Node("Background", null);
+        background.AddComponent<SpriteRenderer>().sprite = Art("Background");
+        ParallaxBackground parallax = background.AddComponent<ParallaxBackground>();
+        parallax.ParallaxX = 0.5f;
+        parallax.ParallaxY = 0.5f;
+        parallax.ZPosition = 5f;
     }
 
     // The chosen character beside a weapon that a drag's release flings toward the finger, and

@@ -316,7 +316,7 @@ public static class MenuContent
         // The first is opened when the manager awakes.
         AddMenu<StartScreen>(menus);
         Ui.Text("Loading", AddMenu<SplashScreen>(menus).transform, "Loading...");
-        BuildMainMenuScreen(menus);
+        BuildMainMenuScreen(menus, character.Showcase);
         BuildCharacterSelection(menus);
         BuildTournamentSelection(menus);
         BuildSettings(menus);
@@ -325,7 +325,7 @@ public static class MenuContent
         BuildEndGame(menus);
     }
 
-    static void BuildMainMenuScreen(List<Menu> menus)
+    static void BuildMainMenuScreen(List<Menu> menus, CurrentCharacterShowcase showcase)
     {
         MainMenuScreen menu = AddMenu<MainMenuScreen>(menus);
         Transform root = menu.transform;
@@ -337,6 +337,10 @@ public static class MenuContent
         menu.NoAdsButton = Ui.Button("NoAds", root, menu, "OnNoAdsPressed").gameObject;
         menu.DiamondMembershipButton = Ui.Button("VIP", root, menu, "OnDiamondMembershipPressed").gameObject;
         BuildBonusContainer(root);
+        CharactersAdsScreen arrows = Ui.Node("CharactersAdsScreen", root).AddComponent<CharactersAdsScreen>();
+        arrows.showcase = showcase;
+        Ui.Button("ShowcasePrev", arrows.transform, arrows, "OnClickPrev");
+        Ui.Button("ShowcaseNext", arrows.transform, arrows, "OnClickNext");
 
         // Inside the main menu, not a scene object of its own: the open menu must be the first one
         // that FindObjectOfType<Menu> meets.

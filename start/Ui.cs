@@ -36,12 +36,13 @@ public static class Ui
     }
 
     /// <summary>
-    /// A button named for what a player taps; with a target, its click calls that method by name,
-    /// with the argument when one is given.
+    /// A button named for what a player taps, with the click sound; with a target, its click calls
+    /// that method by name, with the argument when one is given.
     /// </summary>
     public static Button Button(string name, Transform parent, Object target = null, string method = null, object argument = null)
     {
         Button button = Node(name, parent).AddComponent<Button>();
+        button.gameObject.AddComponent<ButtonSound>();
         if (target != null)
         {
             EngineHost.Wire(button.onClick, target, method, argument);
