@@ -130,6 +130,8 @@ public class DebugMenuManager : MonoBehaviour
         _config.Level = LevelsSettings.GetRandomLevel();
         _config.PlayerA = GameSettings.GetRandomCharacter();
         _config.PlayerB = GameSettings.GetRandomCharacter();
+        _config.BattleType = BattleTypeEnum.Battle;
+        _config.IsTutorial = false;
 
         SceneManager.LoadScene(BattleScene);
     }
@@ -225,6 +227,8 @@ public class DebugMenuManager : MonoBehaviour
     public void StartGame()
     {
         InitGameWithOptions();
+        _config.BattleType = BattleTypeEnum.Battle;
+        _config.IsTutorial = false;
 
         SceneManager.LoadScene(BattleScene);
     }

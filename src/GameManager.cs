@@ -42,14 +42,15 @@ public class GameManager : Singleton<GameManager>
     public bool SmartBot;
 
     /// <summary>
-    /// Finds the active Menu each call and returns its ToString, so it throws if no Menu object is
-    /// in the scene.
+    /// Finds the active Menu each call and returns its ToString, or an empty name where no Menu
+    /// object is in the scene.
     /// </summary>
     public static string CurrentScreen
     {
         get
         {
-            return FindObjectOfType<Menu>().ToString();
+            Menu menu = FindObjectOfType<Menu>();
+            return menu == null ? string.Empty : menu.ToString();
         }
     }
 

@@ -12,6 +12,11 @@ public class MenuJobTests : GameTest
     public void MainMenuOpensTheDucksModeAtFiveWins()
     {
         Menu(wins: 4);
+        // The showcase's arrows step through every character and wrap at both ends.
+        Do("tap ShowcasePrev");
+        Assert.Equal("z_baseballer", Player.CurrentCharacter.Name);
+        Do("tap ShowcaseNext", "tap ShowcaseNext");
+        Assert.Equal("z_cowboy", Player.CurrentCharacter.Name);
         Assert.Contains("[Birds] (can't be tapped)", Screen());
         Assert.Contains("\"4/5 Wins\"", Screen());
         OpenDebugMenu();
@@ -90,6 +95,14 @@ public class MenuJobTests : GameTest
         Assert.False(Game.SoundEnabled);
         Assert.True(Game.MusicEnabled);
         Assert.False(CustomPlayerPrefs.GetBool("BloodEnabled", true));
+
+        // A hit's blood effect plays only while blood is on.
+        StartBattle();
+        BattleTests.ThrowAt("head", 20f);
+        Assert.Empty(Object.FindObjectsOfType<Effect>());
+        CustomPlayerPrefs.SetBool("BloodEnabled", true);
+        BattleTests.ThrowAt("body", 20f);
+        Assert.NotEmpty(Object.FindObjectsOfType<Effect>());
     }
 
     [Fact]
@@ -120,5 +133,13 @@ public class MenuJobTests : GameTest
         Do("tap ClearProgress", "tap ReturnToMenu");
         Assert.Equal((0, 0), (Player.Gold, Stats.WinsCount));
         Until(() => Config.IsTutorial && Battle != null, 5);
+
+        // After a tutorial, the debug menu's own battle is a classic one.
+        Do("wait 3", "tap Pause", "tap Exit");
+        Until(() => MainMenuScreen.Instance != null, 5);
+        OpenDebugMenu();
+        Do("tap StartGame");
+        Until(PlayersTurn, 15);
+        Assert.Equal((BattleTypeEnum.Battle, false), (Config.BattleType, Config.IsTutorial));
     }
 }
