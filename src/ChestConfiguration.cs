@@ -35,7 +35,7 @@ public class ChestConfiguration
         {
             tempProbabilities += item.Probability;
 
-            if (totalProbabilities < tempProbabilities)
+            if (totalProbabilities <= tempProbabilities)
             {
                 chosenOne = item.Item;
                 break;

@@ -23,7 +23,7 @@ public class DebugToggleSetting : MonoBehaviour
     
     public void Toggle()
     {
-        bool current = CustomPlayerPrefs.GetBool(Code);
+        bool current = CustomPlayerPrefs.GetBool(Code, byDefault);
         if (current)
         {
             CustomPlayerPrefs.SetBool(Code, false);

@@ -34,7 +34,7 @@ public class IAPScreen : SimpleMenu<IAPScreen>
 		int itemIndex = 0;
 		_IAPItemsList.Clear ();
 		_IAPItemsList.AddRange(GameManager.Instance.Config.Shop.IAPItems);
-		_IAPItemsList.Sort ((i1, i2) => i1.Order >= i2.Order ? 1 : -1);
+		_IAPItemsList.Sort ((i1, i2) => i1.Order.CompareTo(i2.Order));
 		foreach(var iapItem in _IAPItemsList.ToArray())
 		{
 			if(iapItem.IsActual() == false)

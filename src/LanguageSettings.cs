@@ -105,7 +105,6 @@ public class LanguageSettings
     {
         CurrentLanguage = new_language;
         PlayerPrefs.SetString("Language", CurrentLanguage);
-        // Throws if no listener ever subscribed, since the event has no default handler.
-        OnLanguageUpdated();
+        OnLanguageUpdated?.Invoke();
     }
 }

@@ -12,6 +12,7 @@ public class PreloadSplash : MonoBehaviour
 {
     UnityWebRequest _gameConfigRequest;
     bool _configUpdated;
+    bool _storeFailed;
 
     int _retries = 2;
     int _requestTimeout = 5;
@@ -78,7 +79,7 @@ public class PreloadSplash : MonoBehaviour
 
     void TryLoadMenu()
     {
-        bool canDisplayMenu = _configUpdated && InAppPurchasing.IsInitialized();
+        bool canDisplayMenu = _configUpdated && (InAppPurchasing.IsInitialized() || _storeFailed);
 
         // Offline always loads the menu without waiting for the config or the store.
         if (canDisplayMenu || Application.internetReachability == NetworkReachability.NotReachable)
@@ -104,8 +105,8 @@ public class PreloadSplash : MonoBehaviour
         {
             yield return _gameConfigRequest.SendWebRequest();
 
-            // Only network errors are skipped; other responses are parsed and applied.
-            if (_gameConfigRequest.isNetworkError)
+            // Network and HTTP errors are skipped; other responses are parsed and applied.
+            if (_gameConfigRequest.isNetworkError || _gameConfigRequest.isHttpError)
             {
                 Debug.Log(_gameConfigRequest.error);
             }
@@ -137,7 +138,8 @@ public class PreloadSplash : MonoBehaviour
     }
 
     /// <summary>
-    /// The first two failures are ignored while the store retries; the third gives up on it.
+    /// The first two failures are ignored while the store retries; the third gives up on it, and the
+    /// menu then loads without the store.
     /// </summary>
     void InitializeFailed()
     {
@@ -151,6 +153,7 @@ public class PreloadSplash : MonoBehaviour
             InAppPurchasing.InitializeFailed -= InitializeFailed;
             InAppPurchasing.InitializeSucceeded -= InitializeSucceeded;
 
+            _storeFailed = true;
             TryLoadMenu();
         }
     }

@@ -94,7 +94,7 @@ public class ShopSettings : ScriptableObject
         if (currentDealName != string.Empty)
         {
             var currentDeal = GetDealByName(currentDealName);
-            var isActive = (DateTime.Now - currentDealStart).TotalSeconds < currentDeal.Duration;
+            var isActive = currentDeal != null && (DateTime.Now - currentDealStart).TotalSeconds < currentDeal.Duration;
 
             if (isActive)
             {

@@ -96,13 +96,11 @@ public class SoundManager : Singleton<SoundManager>
             case Effects.OpenDaily:
                 sound = GameManager.Instance.Config.GameSettings.OpenDaily;
                 break;
-            // These two map to each other's settings fields, so MoveToNextDayDaily plays the
-            // UnlockDaily clip and UnlockDaily plays MoveToNextDayDaily.
             case Effects.MoveToNextDayDaily:
-                sound = GameManager.Instance.Config.GameSettings.UnlockDaily;
+                sound = GameManager.Instance.Config.GameSettings.MoveToNextDayDaily;
                 break;
             case Effects.UnlockDaily:
-                sound = GameManager.Instance.Config.GameSettings.MoveToNextDayDaily;
+                sound = GameManager.Instance.Config.GameSettings.UnlockDaily;
                 break;
             case Effects.RouletteGold:
                 Debug.Log("Playing roulette gold");

@@ -39,6 +39,8 @@ namespace UnityEngine.Networking
 
         public bool isNetworkError { get; internal set; }
 
+        public bool isHttpError { get; internal set; }
+
         public string error { get; internal set; }
 
         public DownloadHandler downloadHandler { get; internal set; } = new DownloadHandler();
@@ -62,7 +64,8 @@ namespace UnityEngine.Networking
                     using CancellationTokenSource limit = timeout > 0 ? new CancellationTokenSource(TimeSpan.FromSeconds(timeout)) : new CancellationTokenSource();
                     using HttpResponseMessage response = _client.GetAsync(Redirect(url), limit.Token).GetAwaiter().GetResult();
                     downloadHandler.text = response.Content.ReadAsStringAsync(limit.Token).GetAwaiter().GetResult();
-                    if (!response.IsSuccessStatusCode)
+                    isHttpError = !response.IsSuccessStatusCode;
+                    if (isHttpError)
                         error = "HTTP/1.1 " + (int)response.StatusCode + " " + response.ReasonPhrase;
                 }
                 catch (OperationCanceledException)

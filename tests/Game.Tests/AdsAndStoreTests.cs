@@ -38,6 +38,14 @@ public class AdsAndStoreTests : GameTest
         CustomPlayerPrefs.SetInt("BattlesSinceAd", 2);
         Assert.False(Game.CanShowInterstitialAd("after_battle"));
         Assert.True(Game.CanShowInterstitialAd("after_battle_won"));
+
+        // A tutorial won, here from the debug menu, is followed by none.
+        CustomPlayerPrefs.SetInt("BattlesSinceAd", 2);
+        OpenDebugMenu();
+        Do("tap StartTutorial");
+        Until(PlayersTurn, 15);
+        EndBattle(true);
+        Assert.DoesNotContain("type=interstitial", Log.ToString());
     }
 
     [Fact]

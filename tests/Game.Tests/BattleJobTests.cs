@@ -24,7 +24,8 @@ public class BattleJobTests : GameTest
         Returning();
         SceneManager.LoadScene(DebugScenes.Preload);
         Assert.Contains("\"Loading...\"", Do("wait 1", "screen"));
-        Launch();
+        // The config is in: the 5 s check loads the menu, not the 8 s abort.
+        Until(() => MainMenuScreen.Instance != null, 5);
         Assert.Contains(">> Game Settings Updated", Log.ToString());
         Assert.Equal(1, Stats.TotalSessionCount);
         Relaunch();

@@ -66,11 +66,16 @@ public class ProgressTests : GameTest
         Assert.InRange(Bonus.Daily.TimeToDaily().TotalHours, 0, 24);
         Assert.DoesNotContain("[Daily]", Do("tap DailyClose", "wait 0.1", "screen"));
 
-        // A day passes.
+        // A day passes: the last day but one leads to the last day.
         CustomPlayerPrefs.SetDateTime("Daily", DateTime.Now.AddSeconds(-1));
-        CustomPlayerPrefs.SetInt("DailyCurrentDay", 6);
+        CustomPlayerPrefs.SetInt("DailyCurrentDay", 5);
         Assert.Contains("[Daily]", Do("wait 0.1", "screen"));
-        Do("tap Daily", "tap Claim", "wait 0.1");
+        Do("tap Daily", "tap Claim", "tap DailyClose", "wait 0.1");
+        Assert.Equal(6, Bonus.Daily.CurrentDay);
+
+        // Another day: the last day's prize, then the days wrap.
+        CustomPlayerPrefs.SetDateTime("Daily", DateTime.Now.AddSeconds(-1));
+        Do("wait 0.1", "tap Daily", "tap Claim", "wait 0.1");
         Assert.Equal(0, Bonus.Daily.CurrentDay);
         Assert.Contains("ChestPopup", Screen());
         Assert.DoesNotContain("DailyPopupNew", Screen());
@@ -105,6 +110,8 @@ public class ProgressTests : GameTest
     {
         Menu();
         ShopSettings shop = Game.Config.Shop;
+        // A saved deal that the shop no longer has is over.
+        CustomPlayerPrefs.SetString("current_deal", "deal_retired");
         Assert.Null(shop.GetCurrentDeal());
         for (int i = 0; i < 3; i++)
         {
