@@ -253,8 +253,8 @@ public class AimController : MonoBehaviour {
 		if (AbleToAttack && SettingAngle) {			
 
 			_touch_distance = StartPosition - ConvertPosition(position);
-			var power = Mathf.Lerp(MinPower, MaxPower, Mathf.Clamp(_touch_distance.magnitude,
-				MinDistance, MaxDistance) / (MaxDistance - MinDistance));
+			var power = Mathf.Lerp(MinPower, MaxPower, (Mathf.Clamp(_touch_distance.magnitude,
+				MinDistance, MaxDistance) - MinDistance) / (MaxDistance - MinDistance));
 
 			AimPosition = _touch_distance.normalized * power;
 
@@ -376,7 +376,7 @@ public class AimController : MonoBehaviour {
 			return;
 		}
 
-		var angle = Vector3.Angle (Vector3.zero, BestShot);
+		var angle = Mathf.Rad2Deg * Mathf.Atan2 (BestShot.x, BestShot.y);
 		CurrentCharacter.SetAim (true, angle);
 		CurrentCharacter.Fire (BestShot, TutorialPower, angle);
 	}

@@ -3,12 +3,17 @@ using DG.Tweening;
 
 public class BattlePopup : MonoBehaviour
 {
+    bool _opened;
+
     /// <summary>
-    /// Starts hidden; Open shows it.
+    /// Starts hidden; Open shows it, also when it comes before this first Start.
     /// </summary>
     void Start()
     {
-        gameObject.SetActive(false);
+        if (!_opened)
+        {
+            gameObject.SetActive(false);
+        }
     }
 
     public void Close()
@@ -18,6 +23,7 @@ public class BattlePopup : MonoBehaviour
 
     public void Open()
     {
+        _opened = true;
         gameObject.SetActive(true);
     }
 }

@@ -236,7 +236,7 @@ public class BotAI: MonoBehaviour
                 }
                 break;
             case BotState.Finished:
-                _char.SetAim(true, TargetAngle);
+                _char.SetAim(true, CurrentAngle - 90);
                 // Fires the precomputed Aim vector; the animated angle is only visual.
                 _char.Fire(Aim, 0, 0);
                 State = BotState.Idle;

@@ -27,7 +27,8 @@ public class Character : MonoBehaviour
     public void OverrideWeapon(WeaponData weapon)
     {
         _weaponDataOverride = weapon;
-        if (_weaponDataOverride != null)
+        // Before InitCharacter there is no spine controller yet; InitCharacter applies the override.
+        if (_weaponDataOverride != null && SpineController != null)
         {
             SpineController.WeaponPrefab = _weaponDataOverride.WeaponPrefab;
             SpineController.RefreshCachedWeapon();

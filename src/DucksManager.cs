@@ -125,7 +125,7 @@ public class DucksManager : MonoBehaviour
         else
         {
             // Weighted pick. With probabilities 1 and 3 the sum is 4, and a choice of 2.5 picks
-            // the second. The total must be positive or chosen stays null.
+            // the second.
             float sum = 0;
             foreach (DuckEnemyConfiguration enemy in _bc.Ducks.Enemies)
             {
@@ -137,7 +137,7 @@ public class DucksManager : MonoBehaviour
             foreach (DuckEnemyConfiguration enemy in _bc.Ducks.Enemies)
             {
                 sum += enemy.Probability;
-                if (choice < sum)
+                if (choice <= sum)
                 {
                     chosen = enemy;
                     break;
@@ -245,7 +245,8 @@ public class DucksManager : MonoBehaviour
     public void ResumeGame()
     {
         AimController.AbleToAttack = true;
-        SpawnEnabled = true;
+        // A wave that has spawned all its enemies waits for its end or the next wave.
+        SpawnEnabled = EnemiesSpawned < _bc.Ducks.MaxPrefabs;
         GamePaused = false;
     }
 

@@ -327,6 +327,8 @@ public class EndGameScreen : SimpleMenu<EndGameScreen>
 
 		SoundManager.Instance.StopLoopedSound();
 		Player.Instance.AddGold(_goldValue, true);
+		// Paid here, so Skip pays nothing more.
+		_goldValue = 0;
 
 		Skip();
 	}

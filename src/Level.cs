@@ -249,7 +249,7 @@ public class Level : MonoBehaviour
         var v = 0f;
         // Start
         meshPoints.Add(LevelPoints[0] + movingDown);
-        old = LevelPoints[0];
+        old = meshPoints[0];
         grassUVs.Add(new Vector2(v, 1f));
         meshPoints.Add(LevelPoints[0] + movingDown + new Vector3(0f ,-grassSize, 0f));
         grassUVs.Add(new Vector2(v,0f));
@@ -333,7 +333,7 @@ public class Level : MonoBehaviour
                 }
             }
         }
-	    old = meshPoints[meshPoints.Count - 1];
+	    old = meshPoints[meshPoints.Count - 2];
         meshPoints.Add(LevelPoints[LevelPoints.Count - 1] + movingDown);
         v += (meshPoints[meshPoints.Count - 1] - old).magnitude;
         grassUVs.Add(new Vector2(v, 1f));

@@ -20,7 +20,7 @@ public class ParallaxBackground : MonoBehaviour
     {
         _camera = Camera.main;
         _originalCameraPos = Vector3.zero;
-        _originalPos = Vector3.zero;
+        _originalPos = transform.position;
     }
 
     //LateUpdate is called after all other calculations are finished

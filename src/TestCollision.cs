@@ -84,8 +84,8 @@ public class TestCollision : MonoBehaviour
 
             Transform targetWeapon = character.transform.Find(WeaponDropdown.options[WeaponDropdown.value].text);
             var rigidbody = targetWeapon.GetComponent<Rigidbody2D>();
-            // Passes centerOfMass as the force and vel as the position.
-            rigidbody.AddForceAtPosition(rigidbody.centerOfMass, vel, ForceMode2D.Impulse);
+            // The impulse acts at the centre of mass, so only the added spin turns the body.
+            rigidbody.AddForceAtPosition(vel, rigidbody.worldCenterOfMass, ForceMode2D.Impulse);
             // A fixed spin is added so every test shot also tumbles.
             rigidbody.AddTorque(10f, ForceMode2D.Impulse);
         }

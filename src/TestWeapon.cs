@@ -2,9 +2,8 @@ using UnityEngine;
 
 public class TestWeapon : MonoBehaviour {
 	
-	void FixedUpdate () {
-        // Reads the mouse button inside FixedUpdate, so a release that falls between physics steps
-        // may be missed.
+	void Update () {
+        // Read every frame, so no release is missed between physics steps.
         if (Input.GetMouseButtonUp(0))
         {
             Vector3 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);

@@ -156,6 +156,18 @@ public class BattleJobTests : GameTest
     }
 
     [Fact]
+    public void TheRagdollSceneThrowsTheCharactersFromTheChosenAngle()
+    {
+        Menu();
+        OpenDebugMenu();
+        // The last angle, 90: straight to the right.
+        Do("tap RagdollDebug", "tap ResetCharacters", "select AngleDropdown 18", "tap Fire");
+        Rigidbody2D[] bodies = Object.FindObjectsOfType<Rigidbody2D>().Where(body => body.name == "Body").ToArray();
+        Assert.Equal(4, bodies.Length);
+        Assert.All(bodies, body => Assert.Equal(Game.Config.GameSettings.MaxImpactForce / body.mass, body.velocity.x, 3));
+    }
+
+    [Fact]
     public void ABoxHitHardEnoughBursts()
     {
         Menu();

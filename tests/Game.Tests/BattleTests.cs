@@ -25,7 +25,10 @@ public class BattleTests : GameTest
     {
         Menu();
         StartBattle();
+        // Flat ground, so the bomb bursts level with the bot wherever the hits leave it.
+        Battle.Level.GenerateLevel(true);
         Character b = Battle.PlayerB;
+        b.transform.position = Battle.Level.PlayersPositions[1];
         // Full contact damage at 20 and above, twice that on the head.
         ThrowAt("head", 20f);
         Assert.Equal(20, b.Health);
@@ -75,6 +78,19 @@ public class BattleTests : GameTest
         Assert.Equal(0, Player.Gold);
         Do("wait 3", "tap Skip");
         Assert.Equal(gold, Player.Gold);
+    }
+
+    [Fact]
+    public void TheDucksSecondChanceForGoldPutsItsSecondsOnTheClock()
+    {
+        Menu(wins: 5, gold: 300);
+        Do("tap Birds", "tap Fight");
+        Until(() => Config.SecondChance, 70);
+        Do("tap BuySecondChance");
+        Assert.Equal(0, Player.Gold);
+        Assert.InRange(Object.FindObjectOfType<DucksManager>().SecondsLeft, Config.Ducks.BonusSecondsForAd - 1, Config.Ducks.BonusSecondsForAd);
+        Do("wait 1");
+        Assert.False(Config.GameEnded);
     }
 
     [Fact]

@@ -44,6 +44,12 @@ namespace UnityEngine
 
         public Vector2 centerOfMass { get; set; }
 
+        // Rotation is not simulated, so the local centre of mass is only moved.
+        public Vector2 worldCenterOfMass
+        {
+            get { return position + centerOfMass; }
+        }
+
         internal bool Dynamic
         {
             get { return !isKinematic; }
