@@ -361,7 +361,7 @@ public class BattleManager : MonoBehaviour {
     }
 
     public void ShowTryFatalityAgain() {
-        BattleUI.ShowTryFatailtyAgain();
+        BattleUI.ShowTryFatalityAgain();
     }
 
     /// <summary>

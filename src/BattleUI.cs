@@ -49,7 +49,7 @@ public class BattleUI : MonoBehaviour
     /// <summary>
     /// After a finishing throw that missed: says so and gives the player the throw again.
     /// </summary>
-    public void ShowTryFatailtyAgain()
+    public void ShowTryFatalityAgain()
     {
         ShowPlayer("Try again!".Localized(), 0f, 1.5f);
         BattleManager battle = BattleManager.Instance;
