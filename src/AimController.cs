@@ -5,7 +5,7 @@ using UnityEngine.EventSystems;
 
 public class AimController : MonoBehaviour {
 
-	public static event Action<Character> OnFire = (Character a) => { };
+	public static event Action<Character> OnFire = (Character character) => { };
 
 	public float PowerMeterDistance = 100f;
 	public float ForceMult = 5f;
@@ -101,15 +101,15 @@ public class AimController : MonoBehaviour {
 		if (TutorialTrajectory == null)
 			return;
 
-		var enabled1 = 
+		var showTutorialTrajectory = 
 			Singleton<BattleConfiguration>.InstanceCreated && 
 			Singleton<BattleConfiguration>.Instance.IsTutorial && 
 			ShowTrajectory;
 
 		if (BattleManager.Instance != null)
-			enabled1 = enabled1 && BattleManager.Instance.CurrentPlayer == BattleManager.Instance.PlayerA;
+			showTutorialTrajectory = showTutorialTrajectory && BattleManager.Instance.CurrentPlayer == BattleManager.Instance.PlayerA;
 
-		if (enabled1) {
+		if (showTutorialTrajectory) {
 			FindBestShot ();
 			TutorialTrajectory.gameObject.SetActive (_tutorialTrajectoryReady);
 		} else {
@@ -193,7 +193,7 @@ public class AimController : MonoBehaviour {
 
 	bool _started;
 	bool _ended;
-	Vector3 position;
+	Vector3 _touch_position;
 
 	bool GetTouch()
 	{
@@ -203,7 +203,7 @@ public class AimController : MonoBehaviour {
 		var touch = Input.GetTouch (0);
 		_started = touch.phase == TouchPhase.Began;
 		_ended = touch.phase == TouchPhase.Ended;
-		position = touch.position;
+		_touch_position = touch.position;
 
 		return true;
 	}
@@ -211,7 +211,7 @@ public class AimController : MonoBehaviour {
 	void CheckTouchStarted()
 	{
 		if (_started && !EventSystem.current.IsPointerOverGameObject()) {
-			StartPosition = ConvertPosition(position);
+			StartPosition = ConvertPosition(_touch_position);
 			SettingAngle = true;
 
 			CurrentCharacter.SetAim(true, -999f);
@@ -242,9 +242,9 @@ public class AimController : MonoBehaviour {
 
 		CheckBestShot ();
 
-		var moved = GetTouch ();
+		var touched = GetTouch ();
 
-		if (!moved)
+		if (!touched)
 			return;
 
 		CheckTouchStarted ();
@@ -252,7 +252,7 @@ public class AimController : MonoBehaviour {
 
 		if (AbleToAttack && SettingAngle) {			
 
-			_touch_distance = StartPosition - ConvertPosition(position);
+			_touch_distance = StartPosition - ConvertPosition(_touch_position);
 			var power = Mathf.Lerp(MinPower, MaxPower, (Mathf.Clamp(_touch_distance.magnitude,
 				MinDistance, MaxDistance) - MinDistance) / (MaxDistance - MinDistance));
 
@@ -302,10 +302,10 @@ public class AimController : MonoBehaviour {
 
 	private void PositionPowerMeter(float angle) {
 		var screenCenter = new Vector2 (1280f / 2, 720 / 2);
-		var cheetahPos = CurrentCharacter.SpineController.transform.position  - _camera.transform.position + new Vector3(0, 1.5f, 0);
+		var characterPos = CurrentCharacter.SpineController.transform.position  - _camera.transform.position + new Vector3(0, 1.5f, 0);
 
-		var screenPos = new Vector2 (screenCenter.x * cheetahPos.x/(2 * _camera.orthographicSize * _camera.aspect), 
-			screenCenter.y * cheetahPos.y/(2 * _camera.orthographicSize) );
+		var screenPos = new Vector2 (screenCenter.x * characterPos.x/(2 * _camera.orthographicSize * _camera.aspect), 
+			screenCenter.y * characterPos.y/(2 * _camera.orthographicSize) );
 
 		AimPanel.gameObject.SetActive (true);
 		AimPanel.anchoredPosition = screenPos - PowerMeterDistance * Mathf.Sqrt(_camera.orthographicSize / 2) *  new Vector2 (Mathf.Cos(-Mathf.Deg2Rad*angle), 
