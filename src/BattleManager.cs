@@ -36,7 +36,7 @@ public class ThrowInfo {
 /// </summary>
 public class BattleManager : MonoBehaviour {
     public  static event System.Action OnBattleStarted  = () => {};
-    public  static event Action<bool> OnMoveUpdated     = (bool a) => { };
+    public  static event Action<bool> OnMoveUpdated     = (bool isBot) => { };
     public  static event Action OnFired                 = () => { };
 
     public static bool Instantiated = false;
@@ -488,7 +488,7 @@ public class BattleManager : MonoBehaviour {
     /// </summary>
     public void RemoveProjectile() {
         if (_projectiles.Count > 0) {
-            var proj = _projectiles.Dequeue();
+            _projectiles.Dequeue();
             Debug.LogFormat("Removing Projectile {0}", _projectiles.Count);
             if (_projectiles.Count == 0) {
                 if (CamControl.TargetProjectile == null && CamControl.State == CameraController.CameraState.TargetProjectile) {
