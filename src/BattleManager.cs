@@ -445,8 +445,8 @@ public class BattleManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Sets all three wait flags. FixedUpdate clears them once the projectiles and ragdolls are
-    /// done.
+    /// Sets all three wait flags. FixedUpdate and CheckForProjectiles clear them once the
+    /// projectiles and ragdolls are done.
     /// </summary>
     public void StartWaiting() {
         _waitingForShotEnd    = true;
