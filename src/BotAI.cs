@@ -131,7 +131,7 @@ public class BotAI: MonoBehaviour
         Vector3 target = _aim.ForceMult * Mathf.Lerp(_aim.MinPower, _aim.MaxPower, power * _aim.MaxDistance) * new Vector3(Mathf.Sin(angle), Mathf.Cos(angle), 0);
 
 
-        float dist = 5f;
+        float maxTime = 5f;
         float step = 0.01f;
         float t = 0;
         bool collided = false;
@@ -139,7 +139,7 @@ public class BotAI: MonoBehaviour
         _aimPoints = new List<Vector3>();
         // Samples up to 500 points, covering 5 s in steps of 0.01 s. It stops at the first overlap
         // with the level or a character.
-        while (t < dist && !collided)
+        while (t < maxTime && !collided)
         {
             targetPoint = get_arc_pos(t, start_pos, target);
             _aimPoints.Add(targetPoint);
