@@ -196,7 +196,7 @@ public class BotAI: MonoBehaviour
                         // offset remains; at 0 the offset is ±15°.
                         CurrentAngle += 0.5f + Random.Range(DifficultyMinAngle * (1 - BotDifficulty), DifficultyMaxAngle * (1 - BotDifficulty));
                         Aim = _aim.ForceMult * Mathf.Lerp(_aim.MinPower, _aim.MaxPower, BotPower * _aim.MaxDistance) * new Vector3(Mathf.Sin(Mathf.Deg2Rad * CurrentAngle), Mathf.Cos(Mathf.Deg2Rad * CurrentAngle), 0);
-                        float landing_angle = 180 / Mathf.PI * (Mathf.Atan2(Aim.y, Aim.x));
+                        float landing_angle = Mathf.Rad2Deg * Mathf.Atan2(Aim.y, Aim.x);
                         if (landing_angle > 90)
                         {
                             landing_angle = 180 - landing_angle;
