@@ -105,8 +105,8 @@ public class Character : MonoBehaviour
 
         // The effect is parented to the hit object so it follows the ragdoll.
         GameObject hitEffect = Instantiate(prefab, collision.contacts[0].point, Quaternion.identity, collision.gameObject.transform);
-        Effect hb = hitEffect.GetComponent<Effect>();
-        hb.Fire();
+        Effect effect = hitEffect.GetComponent<Effect>();
+        effect.Fire();
     }
 
     public void FinishGreeting()

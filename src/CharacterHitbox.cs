@@ -40,7 +40,7 @@ public class CharacterHitbox: MonoBehaviour
         }
 
         // The bone name is taken from the parent of the struck collider, for example "head".
-        Transform collider = other.otherCollider.transform.parent;
+        Transform bone = other.otherCollider.transform.parent;
 
         Projectile projectile = other.gameObject.GetComponent<Projectile>();
         WeaponData weapon = projectile.WeaponData;
@@ -69,7 +69,7 @@ public class CharacterHitbox: MonoBehaviour
             else
             {
                 // Bounces - 1 is passed on for the damage calculation.
-                _character.Hit(other, hit_pos, projectile.Attacker, weapon, projectile.Bounces - 1, collider.name, projectile.AttackerIsBot);
+                _character.Hit(other, hit_pos, projectile.Attacker, weapon, projectile.Bounces - 1, bone.name, projectile.AttackerIsBot);
                 _character.SpineController.DisableStoppingRagdoll();
                 _battleManager.EnemyHitInFatality();
             }
@@ -85,7 +85,7 @@ public class CharacterHitbox: MonoBehaviour
             {
                 _character.SpineController.SetAnimationAndIdle(projectile.PlayAnimationOnHit);
             }
-            _character.Hit(other, hit_pos, projectile.Attacker, weapon, projectile.Bounces - 1, collider.name, projectile.AttackerIsBot);
+            _character.Hit(other, hit_pos, projectile.Attacker, weapon, projectile.Bounces - 1, bone.name, projectile.AttackerIsBot);
         }
     }
 }
