@@ -8,16 +8,16 @@ public class FireEffect : MonoBehaviour {
         
 	}
 
-    public void Activate(SpineController _spine)
+    public void Activate(SpineController spine)
     {
         // ShapeModule is a struct view of the particle system, so changes made through it still
         // apply.
-        var _shape = _particles.shape;
-        _shape.enabled = true;
-        var _meshBuilder = _spine.GetComponentInChildren<MeshFromColliders>();
+        var shape = _particles.shape;
+        shape.enabled = true;
+        var meshBuilder = spine.GetComponentInChildren<MeshFromColliders>();
         // Keeps the collider mesh rebuilding, so particles follow the moving ragdoll.
-        _meshBuilder.BuildMeshContiniously = true;
-        _shape.meshRenderer = _meshBuilder.GetComponent<MeshRenderer>();
+        meshBuilder.BuildMeshContiniously = true;
+        shape.meshRenderer = meshBuilder.GetComponent<MeshRenderer>();
         _particles.Play();
     }
 }
