@@ -145,7 +145,7 @@ public class Level : MonoBehaviour
         // heights.
         var y = UnityEngine.Random.Range(0, 2) * max_height - Height / 2f + min_height;
         var prev_y = y;
-        var last_    = 0;
+        var last = 0;
         var current = 0;
         points.Add(new Vector3(x, y, transform.position.z));
         while (x < Width / 2f)
@@ -164,13 +164,13 @@ public class Level : MonoBehaviour
             // Only 0 or 1 is drawn, so when it equals the last value it is bumped to the other
             // one, or to 2 if the last was 1; the reset to 0 above 2 never fires.
             current = UnityEngine.Random.Range(0, 2);
-            if (current == last_)
+            if (current == last)
             {
                 current += 1;
                 if (current > 2) current = 0;
             }
 
-            last_ = current;
+            last = current;
             
             y = current * max_height - Height / 2f + min_height;
             // Forces a height change of at least two corner radii so the two rounded corners of a
@@ -225,10 +225,10 @@ public class Level : MonoBehaviour
     {
         // Ground polygon sits at z -8 and the grass strip at z -9, in front of it, shifted
         // vertically by GrassOffset.
-        var movingUp = new Vector3(0f, 0f, -8f);
-        var movingDown = new Vector3(0f, GrassOffset, -9f);
+        var groundShift = new Vector3(0f, 0f, -8f);
+        var grassShift = new Vector3(0f, GrassOffset, -9f);
         var meshPoints = new List<Vector3>();
-        var landTriangles = new List<int>();
+        var grassTriangles = new List<int>();
         var grassUVs = new List<Vector2>();
         var groundPoints = new List<Vector3>();
         var landUVs = new List<Vector2>();
@@ -246,14 +246,14 @@ public class Level : MonoBehaviour
 
         var old = new Vector3();
         var grassSize = GrassWidth;
-        var v = 0f;
+        var pathLength = 0f;
         // Start
-        meshPoints.Add(LevelPoints[0] + movingDown);
+        meshPoints.Add(LevelPoints[0] + grassShift);
         old = meshPoints[0];
-        grassUVs.Add(new Vector2(v, 1f));
-        meshPoints.Add(LevelPoints[0] + movingDown + new Vector3(0f ,-grassSize, 0f));
-        grassUVs.Add(new Vector2(v,0f));
-        groundPoints.Add(LevelPoints[0] + movingUp);
+        grassUVs.Add(new Vector2(pathLength, 1f));
+        meshPoints.Add(LevelPoints[0] + grassShift + new Vector3(0f ,-grassSize, 0f));
+        grassUVs.Add(new Vector2(pathLength,0f));
+        groundPoints.Add(LevelPoints[0] + groundShift);
         landUVs.Add(new Vector2(LevelPoints[0].x, LevelPoints[0].y));
         // Every interior point is replaced by an arc of CornerPoints+1 vertices; endpoints stay
         // sharp.
@@ -299,14 +299,14 @@ public class Level : MonoBehaviour
                 var c = ca1 + ti * 1.0f / CornerPoints * (na1) * da1;
                 
                 // We store each point on the arc.
-                meshPoints.Add(movingDown + middle + new Vector3(CornerRadius * Mathf.Sin(c) , CornerRadius * Mathf.Cos(c) , 0f));
+                meshPoints.Add(grassShift + middle + new Vector3(CornerRadius * Mathf.Sin(c) , CornerRadius * Mathf.Cos(c) , 0f));
                 
                 // Grass U runs along the path length, so the texture is not stretched on slopes or
                 // arcs.
-                v += (meshPoints[meshPoints.Count - 1] - old).magnitude;
+                pathLength += (meshPoints[meshPoints.Count - 1] - old).magnitude;
                 old = meshPoints[meshPoints.Count - 1];
-                grassUVs.Add(new Vector2(v,1f));
-                groundPoints.Add(meshPoints[meshPoints.Count - 1] - movingDown + movingUp);
+                grassUVs.Add(new Vector2(pathLength,1f));
+                groundPoints.Add(meshPoints[meshPoints.Count - 1] - grassShift + groundShift);
                 landUVs.Add(new Vector2(meshPoints[meshPoints.Count - 1].x,meshPoints[meshPoints.Count - 1].y));
                 
                 if (da1 > 0)
@@ -315,28 +315,28 @@ public class Level : MonoBehaviour
                     // so the inner vertex collapses to a single point along the bisector.
                     if (GrassWidth < CornerRadius)
                     {
-                        meshPoints.Add(movingDown + middle + new Vector3((CornerRadius-grassSize) * Mathf.Sin(c) ,
+                        meshPoints.Add(grassShift + middle + new Vector3((CornerRadius-grassSize) * Mathf.Sin(c) ,
                             (CornerRadius - grassSize) * Mathf.Cos(c) , 0f));
-                        grassUVs.Add(new Vector2(v, 0f));
+                        grassUVs.Add(new Vector2(pathLength, 0f));
                     }
                     else
                     {
-                        meshPoints.Add(movingDown + (p - grassSize * hypothenuse / CornerRadius * n));
-                        grassUVs.Add(new Vector2(v, 0f));
+                        meshPoints.Add(grassShift + (p - grassSize * hypothenuse / CornerRadius * n));
+                        grassUVs.Add(new Vector2(pathLength, 0f));
                     }
                 }
                 else
                 {
-                    meshPoints.Add(movingDown + middle + new Vector3((CornerRadius + grassSize) * Mathf.Sin(c) ,
+                    meshPoints.Add(grassShift + middle + new Vector3((CornerRadius + grassSize) * Mathf.Sin(c) ,
                         (CornerRadius+grassSize) * Mathf.Cos(c) , 0f));
-                    grassUVs.Add(new Vector2(v,0f));
+                    grassUVs.Add(new Vector2(pathLength,0f));
                 }
             }
         }
 	    old = meshPoints[meshPoints.Count - 2];
-        meshPoints.Add(LevelPoints[LevelPoints.Count - 1] + movingDown);
-        v += (meshPoints[meshPoints.Count - 1] - old).magnitude;
-        grassUVs.Add(new Vector2(v, 1f));
+        meshPoints.Add(LevelPoints[LevelPoints.Count - 1] + grassShift);
+        pathLength += (meshPoints[meshPoints.Count - 1] - old).magnitude;
+        grassUVs.Add(new Vector2(pathLength, 1f));
 
         // The last pair's lower vertex is offset perpendicular to the final segment by the grass
         // width.
@@ -345,37 +345,37 @@ public class Level : MonoBehaviour
             (LevelPoints[LevelPoints.Count-1] - LevelPoints[LevelPoints.Count-2]).y);
 	    
         meshPoints.Add(LevelPoints[LevelPoints.Count - 1] + new Vector3(grassSize * Mathf.Sin(a11),
-                               grassSize * Mathf.Cos(a11), 0f) + movingDown);
-        grassUVs.Add(new Vector2(v,0f));
+                               grassSize * Mathf.Cos(a11), 0f) + grassShift);
+        grassUVs.Add(new Vector2(pathLength,0f));
 
         // Each step joins two consecutive top/bottom pairs with two triangles to form the strip.
         for (var j = 0; j < meshPoints.Count -2; j+=2)
         {
             // p1 p2 p3
             // p2 p4 p3
-            landTriangles.Add(j);
-            landTriangles.Add(j+2);
-            landTriangles.Add(j+1);
-            landTriangles.Add(j+1);
-            landTriangles.Add(j+2);
-            landTriangles.Add(j+3);
+            grassTriangles.Add(j);
+            grassTriangles.Add(j+2);
+            grassTriangles.Add(j+1);
+            grassTriangles.Add(j+1);
+            grassTriangles.Add(j+2);
+            grassTriangles.Add(j+3);
         }
         
         // Ground Part
         groundPoints.Add(new Vector3(LevelPoints[LevelPoints.Count - 1].x,
-	        LevelPoints[LevelPoints.Count - 1].y , transform.position.z) + movingUp);
+	        LevelPoints[LevelPoints.Count - 1].y , transform.position.z) + groundShift);
         landUVs.Add(new Vector2(LevelPoints[LevelPoints.Count - 1].x,
 	        LevelPoints[LevelPoints.Count - 1].y));
 	    
         // The ground polygon is closed 5 units below the level bottom with two corners under the
         // ends.
         groundPoints.Add(new Vector3(LevelPoints[LevelPoints.Count - 1].x,
-	        - Height / 2 - 5f , transform.position.z) + movingUp);
+	        - Height / 2 - 5f , transform.position.z) + groundShift);
         landUVs.Add(new Vector2(LevelPoints[LevelPoints.Count - 1].x,
 	        - Height / 2 - 5f));
 
         groundPoints.Add(new Vector3(LevelPoints[0].x,
-	        - Height / 2 - 5f , transform.position.z) + movingUp);
+	        - Height / 2 - 5f , transform.position.z) + groundShift);
         landUVs.Add(new Vector2(LevelPoints[0].x,
        	        - Height / 2 - 5f));
 	    
@@ -398,7 +398,7 @@ public class Level : MonoBehaviour
 
         _mesh.SetVertices(meshPoints);
         _mesh.SetUVs(0, grassUVs);
-        _mesh.SetIndices(landTriangles.ToArray(), MeshTopology.Triangles, 0);
+        _mesh.SetIndices(grassTriangles.ToArray(), MeshTopology.Triangles, 0);
         _mesh.SetIndices(landIndices, MeshTopology.Triangles, 1);
         _mesh.RecalculateNormals();
         _mesh.RecalculateBounds();
@@ -435,8 +435,8 @@ public class Level : MonoBehaviour
             var depth = GetPointOnLevel(new Vector3(i * step_size - Width / 2, 100f, 0f)).y
                 + Height / 2;
 
-            var steps2 = Mathf.RoundToInt(depth / step_size);
-            for (var j = 0; j < steps2; j++)
+            var depth_steps = Mathf.RoundToInt(depth / step_size);
+            for (var j = 0; j < depth_steps; j++)
             {
                 _ground_possible_locations.Add(
                     new Vector3(i * step_size - Width / 2, j * step_size - Height / 2) + UnityEngine.Random.insideUnitSphere * step_size * GroundPartsGridOffset);
@@ -489,25 +489,25 @@ public class Level : MonoBehaviour
         {
             var spawnPosition = PlayersPositions[i];
             // Needs at least one spawn place.
-            var nearestsSpawn = AllowedSpawnPlace[0];
+            var nearestSpawn = AllowedSpawnPlace[0];
             foreach (var place in AllowedSpawnPlace)
             {
-                var nearest0 = Mathf.Min(Mathf.Abs(place.Start.x - spawnPosition.x), Mathf.Abs(place.End.x - spawnPosition.x));
-                var nearest1 = Mathf.Min(Mathf.Abs(nearestsSpawn.Start.x - spawnPosition.x), Mathf.Abs(nearestsSpawn.End.x - spawnPosition.x));
+                var placeDistance = Mathf.Min(Mathf.Abs(place.Start.x - spawnPosition.x), Mathf.Abs(place.End.x - spawnPosition.x));
+                var nearestDistance = Mathf.Min(Mathf.Abs(nearestSpawn.Start.x - spawnPosition.x), Mathf.Abs(nearestSpawn.End.x - spawnPosition.x));
                 
-                if (nearest0 < nearest1)
-                    nearestsSpawn = place;
+                if (placeDistance < nearestDistance)
+                    nearestSpawn = place;
             }
 
-            if (spawnPosition.x > nearestsSpawn.Start.x && spawnPosition.x < nearestsSpawn.End.x)
+            if (spawnPosition.x > nearestSpawn.Start.x && spawnPosition.x < nearestSpawn.End.x)
             {
-                PlayersPositions[i] = new Vector3(spawnPosition.x, nearestsSpawn.Start.y);
+                PlayersPositions[i] = new Vector3(spawnPosition.x, nearestSpawn.Start.y);
             }
             else
             {
                 // Outside the nearest segment the player goes to its closer end.
-                var xToSpawn = Mathf.Abs(spawnPosition.x-nearestsSpawn.Start.x) < Mathf.Abs(spawnPosition.x-nearestsSpawn.End.x) ? nearestsSpawn.Start.x : nearestsSpawn.End.x;
-                PlayersPositions[i] = new Vector3(xToSpawn, nearestsSpawn.Start.y);
+                var xToSpawn = Mathf.Abs(spawnPosition.x-nearestSpawn.Start.x) < Mathf.Abs(spawnPosition.x-nearestSpawn.End.x) ? nearestSpawn.Start.x : nearestSpawn.End.x;
+                PlayersPositions[i] = new Vector3(xToSpawn, nearestSpawn.Start.y);
             }
         }
     }
