@@ -7,23 +7,23 @@ public class LevelsSettings : ScriptableObject
 {
     public LevelConfiguration GetRandomLevel()
     {
-        var arr = new List<LevelConfiguration>();
-        foreach (var i in Levels)
+        var enabledLevels = new List<LevelConfiguration>();
+        foreach (var level in Levels)
         {
-            if (i.Enabled)
-                arr.Add(i);
+            if (level.Enabled)
+                enabledLevels.Add(level);
         }
 
-        return arr[UnityEngine.Random.Range(0, arr.Count)];
+        return enabledLevels[UnityEngine.Random.Range(0, enabledLevels.Count)];
     }
 
     public LevelConfiguration GetLevel(string name)
     {
-        foreach (var i in Levels)
+        foreach (var level in Levels)
         {
-            if (i.Name == name)
+            if (level.Name == name)
             {
-                return i;
+                return level;
             }
         }
 
