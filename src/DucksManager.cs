@@ -114,7 +114,6 @@ public class DucksManager : MonoBehaviour
     {
         EnemiesVisible++;
         EnemiesSpawned++;
-        List<DuckEnemyConfiguration> temp = new List<DuckEnemyConfiguration>();
         DuckEnemyConfiguration chosen = null;
         // Bonuses appear only from the fourth spawn of a wave, with about a 20% chance per spawn.
         if (BonusesLeft > 0 && EnemiesSpawned>3 && Random.Range(0f, 1f) > 0.8f)
@@ -273,7 +272,7 @@ public class DucksManager : MonoBehaviour
 		    BattleConfiguration.CreateDebugDucksConfiguration();
 	    }
 
-        GameObject levelObject = (GameObject) Instantiate(_bc.Level.Prefab, Vector3.zero, Quaternion.identity,
+        GameObject levelObject = Instantiate(_bc.Level.Prefab, Vector3.zero, Quaternion.identity,
             LevelContainer.transform);
         levelObject.transform.localPosition = Vector3.zero;
         Level = levelObject.GetComponent<Level>();
@@ -307,7 +306,7 @@ public class DucksManager : MonoBehaviour
     {
         if (_projectiles.Count > 0)
         {
-            Projectile proj = _projectiles.Dequeue();
+            _projectiles.Dequeue();
             if (_projectiles.Count == 0)
             {
                 // Scheduled only when the last queued projectile is removed.
