@@ -280,7 +280,7 @@ public class DucksManager : MonoBehaviour
         // Reseeded from the clock ticks, truncated to int, so each round differs.
         UnityEngine.Random.InitState((int) DateTime.Now.Ticks);
 
-        Level.RandomSeed = Mathf.FloorToInt(UnityEngine.Random.value * 2147483647);
+        Level.RandomSeed = Mathf.FloorToInt(UnityEngine.Random.value * int.MaxValue);
         Level.GenerateLevel(true);
         
         GameObject playerObject = Instantiate(CharacterPrefab, 
