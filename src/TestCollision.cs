@@ -60,7 +60,7 @@ public class TestCollision : MonoBehaviour
         {
             var objCharacter = GameObject.Instantiate(Characters[i]);
             var character = objCharacter.GetComponent<CharacterAnimation>();
-            // Centres the row using integer division. With 3 characters, x becomes -2, 0 and 2
+            // Centres the row using integer division. With 3 characters, x becomes -1, 0 and 1
             // times Spacing. The floor offset, scaled by localScale.y, puts each character's feet
             // at y = 0.
             character.transform.position = new Vector3((i - Characters.Count / 2) * Spacing, 0, 0) - character.transform.localScale.y * character.Floor_Position.transform.localPosition;
