@@ -50,9 +50,9 @@ public class TestCollision : MonoBehaviour
     {
         // Characters from the previous reset are destroyed before new ones are spawned, so only
         // one set exists at a time.
-        foreach (var obj in CreatedCharacters)
+        foreach (var character in CreatedCharacters)
         {
-            Destroy(obj.gameObject);
+            Destroy(character.gameObject);
         }
 
         CreatedCharacters = new List<CharacterAnimation>();
@@ -70,9 +70,8 @@ public class TestCollision : MonoBehaviour
 
     public void Fire()
     {
-        // The constant converts degrees to radians. An angle of 0 points straight up, because sin
-        // is used for x and cos for y.
-        float anglerad = 0.017453292f * System.Convert.ToInt32(AngleDropdown.options[AngleDropdown.value].text);
+        // An angle of 0 points straight up, because sin is used for x and cos for y.
+        float anglerad = Mathf.Deg2Rad * System.Convert.ToInt32(AngleDropdown.options[AngleDropdown.value].text);
         Vector2 vel = new Vector2(Mathf.Sin(anglerad), Mathf.Cos(anglerad));
         // Unit direction scaled to the configured maximum impact force.
         vel = Singleton<GameManager>.Instance.Config.GameSettings.MaxImpactForce * vel;
