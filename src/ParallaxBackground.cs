@@ -29,8 +29,8 @@ public class ParallaxBackground : MonoBehaviour
             //amount is a Vector3 holding the amount of positional change from the camera compared to its default position
             var amount = _originalCameraPos - _camera.transform.position;
 
-            // Moves opposite the camera by the parallax factor: 0 follows the camera, 1 stays
-            // fixed in the world.
+            // Moves with the camera by the parallax factor: 0 stays fixed in the world, 1 follows
+            // the camera.
             transform.position = _originalPos -
                                  new Vector3(ParallaxX * amount.x, ParallaxY * amount.y);
             // Z is overwritten every frame with ZPosition, so edits to z in the scene do not
