@@ -26,7 +26,6 @@ public class MoveController : MonoBehaviour
 			CurrentCharacterIndex = 0;
 		AimController.SetAttacker(Characters[CurrentCharacterIndex]);
 		CameraController.TargetCharacter = Characters[CurrentCharacterIndex];
-		// Gives control to the active character only; MoveEnded clears it for all.
 		CameraController.State = global::CameraController.CameraState.TargetCharacter;
 		
 		// Set Player control for this
