@@ -96,9 +96,9 @@ public class DebugMenuManager : MonoBehaviour
         var config = Singleton<BattleConfiguration>.Instance;
         config.BattleType = BattleTypeEnum.Tutorial;
         config.IsTutorial = true;
-        // Passed as false because this is started from the debug menu, not the main menu.
-        bool fromMainMenu = false;
-        Singleton<GameManager>.Instance.StartTutorial(fromMainMenu);
+        // False keeps the config filled above instead of a new one.
+        bool initConfig = false;
+        Singleton<GameManager>.Instance.StartTutorial(initConfig);
     }
 
     private void AddLevelOptions(Dropdown dropdown)
