@@ -41,9 +41,9 @@ public class BattleEndScreen : MonoBehaviour
             GameAdManager.ShowVideoForReward((bool success) =>
             {
                 GiveSecondChance(success);
-            }, AdLocation.GameOver, "second chance", (bool isSuccess) =>
+            }, AdLocation.GameOver, "second chance", (bool force) =>
             {
-                // Restores the screen's input after the ad closes, whatever its result.
+                // Restores the screen's input when the no-ads message closes.
                 UI.ToggleUI(gameObject, true);
             });
         }

@@ -226,7 +226,7 @@ public class EndGameScreen : SimpleMenu<EndGameScreen>
 				FinishSaveTournament,
 				EasyMobile.AdLocation.LevelComplete,
 				"save tournament", 
-				(flag) =>
+				(force) =>
 				{
 					UI.ToggleUI(gameObject, true);
 				}); 
@@ -347,7 +347,7 @@ public class EndGameScreen : SimpleMenu<EndGameScreen>
 				OpenChest,
 				EasyMobile.AdLocation.LevelComplete,
 				"open chest end battle",
-				(isSuccess)=>
+				(force)=>
 				{
 					UI.ToggleUI(gameObject, true);
 				});
