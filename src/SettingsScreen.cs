@@ -97,15 +97,15 @@ public class SettingsScreen : SimpleMenu<SettingsScreen>
 	private void CheckBlood()
 	{
 		_bloodFormat = _bloodFormatOriginal.Localized();
-		bool boolean = CustomPlayerPrefs.GetBool("BloodEnabled", defaultValue: true);
-		BloodText.text = string.Format(_bloodFormat, boolean ? "On".Localized() : "Off".Localized());
+		bool bloodEnabled = CustomPlayerPrefs.GetBool("BloodEnabled", defaultValue: true);
+		BloodText.text = string.Format(_bloodFormat, bloodEnabled ? "On".Localized() : "Off".Localized());
 	}
 
 	private void CheckNotifications()
 	{
 		_notificationsFormat = _notificationsFormatOriginal.Localized();
-		bool boolean = CustomPlayerPrefs.GetBool("show_notifications", defaultValue: true);
-		NotificationsText.text = string.Format(_notificationsFormat, boolean ? "On".Localized() : "Off".Localized());
+		bool showNotifications = CustomPlayerPrefs.GetBool("show_notifications", defaultValue: true);
+		NotificationsText.text = string.Format(_notificationsFormat, showNotifications ? "On".Localized() : "Off".Localized());
 	}
 
 	public override void OnBackPressed()
@@ -133,31 +133,31 @@ public class SettingsScreen : SimpleMenu<SettingsScreen>
 
 	public void ToggleBlood()
 	{
-		bool boolean = CustomPlayerPrefs.GetBool("BloodEnabled", defaultValue: true);
-		CustomPlayerPrefs.SetBool("BloodEnabled", !boolean);
+		bool bloodEnabled = CustomPlayerPrefs.GetBool("BloodEnabled", defaultValue: true);
+		CustomPlayerPrefs.SetBool("BloodEnabled", !bloodEnabled);
 		CheckBlood();
 	}
 
 	public void ToggleNotifications()
 	{
-		bool boolean = CustomPlayerPrefs.GetBool("show_notifications", defaultValue: true);
-		if (!boolean)
+		bool showNotifications = CustomPlayerPrefs.GetBool("show_notifications", defaultValue: true);
+		if (!showNotifications)
 		{
-			boolean = LocalNotification.EnableNotifications();
+			showNotifications = LocalNotification.EnableNotifications();
 		}
 		else
 		{
-			boolean = false;
+			showNotifications = false;
 		}
-		CustomPlayerPrefs.SetBool("show_notifications", boolean);
+		CustomPlayerPrefs.SetBool("show_notifications", showNotifications);
 		CheckNotifications();
 	}
 
 	public void SendBugReport()
 	{
-		string value = GameManager.Instance.Config.GameSettings.BugReportEmail;
-		string value2 = WWW.EscapeURL(GameManager.Instance.Config.GameSettings.BugReportSubject).Replace("+", "%20");
-		Application.OpenURL("mailto:" + value + "?subject=" + value2);
+		string email = GameManager.Instance.Config.GameSettings.BugReportEmail;
+		string subject = WWW.EscapeURL(GameManager.Instance.Config.GameSettings.BugReportSubject).Replace("+", "%20");
+		Application.OpenURL("mailto:" + email + "?subject=" + subject);
 	}
 
 	public void GoFacebook()
