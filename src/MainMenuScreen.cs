@@ -78,10 +78,10 @@ public class MainMenuScreen : SimpleMenu<MainMenuScreen>
 
 	public void ToggleCharacterShowcase(bool isActive)
 	{
-        GameObject obj = GameObject.Find("CurrentCharacter");
-        if (obj != null)
+        GameObject currentCharacter = GameObject.Find("CurrentCharacter");
+        if (currentCharacter != null)
 		{
-            CurrentCharacterShowcase characterShowcase = obj.GetComponent<CurrentCharacterShowcase>();
+            CurrentCharacterShowcase characterShowcase = currentCharacter.GetComponent<CurrentCharacterShowcase>();
             if (characterShowcase != null)
 			{
                 characterShowcase.DisableRandomInteraction = !isActive;
@@ -182,10 +182,10 @@ public class MainMenuScreen : SimpleMenu<MainMenuScreen>
 		RefreshButtons();
 
 		UnityEngine.Random.InitState(System.DateTime.Now.Millisecond);
-        GameObject obj = GameObject.Find("CurrentCharacter");
-        if (obj != null)
+        GameObject currentCharacter = GameObject.Find("CurrentCharacter");
+        if (currentCharacter != null)
         {
-            CurrentCharacterShowcase characterShowcase = obj.GetComponent<CurrentCharacterShowcase>();
+            CurrentCharacterShowcase characterShowcase = currentCharacter.GetComponent<CurrentCharacterShowcase>();
             if (characterShowcase != null)
             {
                 characterShowcase.UpdateCharacter(false);

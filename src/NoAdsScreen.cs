@@ -60,11 +60,11 @@ public class NoAdsScreen : SimpleMenu<NoAdsScreen>
 
 	protected static void ToggleUI(bool isActivate)
 	{
-		foreach (GameObject obj in DisabledObjects)
+		foreach (GameObject disabledObject in DisabledObjects)
 		{
-			if (obj != null)
+			if (disabledObject != null)
 			{
-				obj.SetActive(value: isActivate);
+				disabledObject.SetActive(value: isActivate);
 			}
 		}
 	}
