@@ -16,7 +16,7 @@ public class PreloadSplash : MonoBehaviour
 
     int _retries = 2;
     int _requestTimeout = 5;
-    float _reqestAbortTimeout = 8f;
+    float _requestAbortTimeout = 8f;
 
 
     string _gameConfigHost = "https://game-config.example/";
@@ -55,7 +55,7 @@ public class PreloadSplash : MonoBehaviour
 		
         // Fallback checks at 5 s, then at the abort timeout of 8 s.
         Invoke("TryLoadMenu", 5f);
-        Invoke("AbortRequests", _reqestAbortTimeout);
+        Invoke("AbortRequests", _requestAbortTimeout);
 	    
         #endregion
     }
