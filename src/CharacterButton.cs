@@ -10,9 +10,7 @@ public class CharacterButton : MonoBehaviour
         if (Showcase.SpineController == null)
             return;
         
-        bool idle = Showcase.SpineController.IsIdle;
-
-        if(idle)
+        if(Showcase.SpineController.IsIdle)
         {
             Singleton<AnalyticsManager>.Instance.ButtonPressed("mainmenu_character");
 

@@ -23,8 +23,7 @@ public class DebugToggleSetting : MonoBehaviour
     
     public void Toggle()
     {
-        bool current = CustomPlayerPrefs.GetBool(Code, byDefault);
-        if (current)
+        if (CustomPlayerPrefs.GetBool(Code, byDefault))
         {
             CustomPlayerPrefs.SetBool(Code, false);
         }
