@@ -56,7 +56,7 @@ public class BonusContainer : MonoBehaviour
     {
         TimeSpan timeToChest = Singleton<GameManager>.Instance.Config.ChestAndDaily.GetChest(ChestName).TimeToChest();
         TimeSpan timeToDaily = Singleton<GameManager>.Instance.Config.ChestAndDaily.Daily.TimeToDaily();
-        var IsBoostLock = Singleton<GameManager>.Instance.Config.ChestAndDaily.GetChest(ChestName).IsBoostChestUnlock();
+        var isBoostUnlocked = Singleton<GameManager>.Instance.Config.ChestAndDaily.GetChest(ChestName).IsBoostChestUnlock();
         Deal deal = Singleton<GameManager>.Instance.Config.Shop.GetCurrentDeal(true);
         bool wait = false;
         bool getDaily = false;
@@ -118,10 +118,10 @@ public class BonusContainer : MonoBehaviour
 
         // The warning mark and the wait button's clickability follow the chest's boost unlock flag
         // together.
-        if (IsBoostLock != WaitWarningMark.gameObject.activeInHierarchy)
+        if (isBoostUnlocked != WaitWarningMark.gameObject.activeInHierarchy)
         {
-            WaitWarningMark.gameObject.SetActive(IsBoostLock);
-            WaitButton.GetComponent<Button>().enabled = IsBoostLock;
+            WaitWarningMark.gameObject.SetActive(isBoostUnlocked);
+            WaitButton.GetComponent<Button>().enabled = isBoostUnlocked;
         }
     }
 }
