@@ -27,11 +27,9 @@ public class PregamePopup : MonoBehaviour
         // Kept alive across the scene switch so it can cover the battle scene while it loads.
         DontDestroyOnLoad(gameObject);
 
-        var config = BattleConfiguration.Instance;
-
         // With no level configured, a debug configuration is created so the popup still has
         // players to show.
-        if (config.Level == null)
+        if (BattleConfiguration.Instance.Level == null)
         {
             BattleConfiguration.CreateDebugConfiguration();
         }

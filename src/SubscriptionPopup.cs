@@ -67,8 +67,7 @@ public class SubscriptionPopup : MonoBehaviour
 				CharacterGO.transform.Rotate(0, 180, 0);
 
                 ShowcaseAnimator.SetBool("IsShow", true);
-				float ShowcaseRotation = ShowcaseTimeout;
-				yield return new WaitForSeconds(ShowcaseRotation - ShowcaseDelay);
+				yield return new WaitForSeconds(ShowcaseTimeout - ShowcaseDelay);
 				ShowcaseAnimator.SetBool("IsShow", false);
 				yield return new WaitForSeconds(ShowcaseDelay);
 			}
