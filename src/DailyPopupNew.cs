@@ -39,7 +39,6 @@ public class DailyPopupNew : MonoBehaviour
 			bigClaimButton.gameObject.SetActive(false);
 			claimButton.gameObject.SetActive(false);
 			x2Button.gameObject.SetActive(true);
-			// Invoked by method name, so renaming ClaimButtonShowTimer breaks this silently.
 			Invoke("ClaimButtonShowTimer", 2f);
 		}
 		else

@@ -18,8 +18,8 @@ public class MessagePopup : MonoBehaviour
         _allow_to_close = allow_to_close;
         _onCloseCallback = onCloseCallback;
 		
-        // Each popup already open lifts this one by 10 sorting layers; with 2 open, +20 keeps the
-        // new one on top.
+        // Lifts the sorting order by 10 per message in the list, this one included, so the newest
+        // is on top.
         Canvas.sortingOrder += GameManager.Instance.Messages.Count * 10;
         Title.text = title;
         Message.text = message;

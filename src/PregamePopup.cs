@@ -68,8 +68,8 @@ public class PregamePopup : MonoBehaviour
 
     void StartClosing()
     {
-        // The animation's "End" trigger plays the close; Close is presumably called at its end to
-        // start the battle.
+        // The animation's "End" trigger plays the close; its event calls Close at the end to start
+        // the battle.
         _animator.SetTrigger("End");
     }
 

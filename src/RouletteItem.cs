@@ -55,7 +55,6 @@ public class RouletteItem : MonoBehaviour {
 		// to its starting value whatever the curve ends at.
 		while (journey <= RewardDuration) {
 			journey += Time.deltaTime;
-			// A RewardDuration of zero gives a division by zero here.
 			float percent = Mathf.Clamp01 (journey / RewardDuration);
 			float curvePercent = RewardCurve.Evaluate (percent);
 
