@@ -58,8 +58,7 @@ public class ItemConfiguration
 
     /// <summary>
     /// Grants what CheckPlayer resolved (resolving first if nobody did) and reports success to
-    /// onDone. save: the plainest reading of the callers' flag, the same as Player.AddGold's and
-    /// CustomPlayerPrefs' last argument: true saves the grant at once.
+    /// onDone. A true save saves the grant at once.
     /// </summary>
     public void GiveToPlayer(bool save, Action<bool> onDone = null)
     {

@@ -76,8 +76,7 @@ public class Player : Singleton<Player>
     }
 
     /// <summary>
-    /// save: the plainest reading of the callers' flag, the same as CustomPlayerPrefs' last
-    /// argument: true saves the new total at once.
+    /// A true save saves the new total at once.
     /// </summary>
     public void AddGold(int amount, bool save = false)
     {
