@@ -37,7 +37,6 @@ public class LanguageSettings
                 
             }
         }
-        // Row 0 is included, so the column header row's values are stored as entries too.
         for (var i = 0; i < data.Count; i++)
         {
             foreach (string key in data[0].Keys)
