@@ -29,13 +29,13 @@ public class ChestConfiguration
 
         totalProbabilities = UnityEngine.Random.Range(0, totalProbabilities);
 
-        float tempProbabilities = 0;
+        float cumulativeProbabilities = 0;
 
         foreach (var item in Items)
         {
-            tempProbabilities += item.Probability;
+            cumulativeProbabilities += item.Probability;
 
-            if (totalProbabilities <= tempProbabilities)
+            if (totalProbabilities <= cumulativeProbabilities)
             {
                 chosenOne = item.Item;
                 break;

@@ -83,7 +83,7 @@ public class DailyConfiguration
 
     public void ResetDaily()
     {
-        var nextPrizeDataTime = CustomPlayerPrefs.GetDateTime("Daily", DateTime.Today - TimeSpan.FromDays(1));
-        CustomPlayerPrefs.SetDateTime("Daily", nextPrizeDataTime - TimeSpan.FromDays(1));
+        var nextPrizeDateTime = CustomPlayerPrefs.GetDateTime("Daily", DateTime.Today - TimeSpan.FromDays(1));
+        CustomPlayerPrefs.SetDateTime("Daily", nextPrizeDateTime - TimeSpan.FromDays(1));
     }
 }

@@ -234,10 +234,10 @@ public class GameManager : Singleton<GameManager>
         }
         else if (item != null && item.Price != string.Empty)
         {
-            decimal rr;
-            decimal.TryParse(item.Price, out rr);
+            decimal price;
+            decimal.TryParse(item.Price, out price);
 
-            return rr;
+            return price;
         }
         else
         {
@@ -260,8 +260,8 @@ public class GameManager : Singleton<GameManager>
         }
         else if (item != null && item.Price != string.Empty)
         {
-            decimal rr;
-            decimal.TryParse(item.Price, out rr);
+            decimal price;
+            decimal.TryParse(item.Price, out price);
 
             return string.Empty;
         }

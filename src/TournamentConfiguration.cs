@@ -42,9 +42,9 @@ public class TournamentConfiguration : ScriptableObject
     {
         Debug.Log("Loading Tournament");
 
-        var saverTournament = CustomPlayerPrefs.GetString("SavedTournament", string.Empty);
+        var savedTournament = CustomPlayerPrefs.GetString("SavedTournament", string.Empty);
 
-        if (saverTournament == Name)
+        if (savedTournament == Name)
         {
             _opponentIndex = CustomPlayerPrefs.GetInt("SavedTournamentOpponent", 0);
             _playerCharacter = GameManager.Instance.Config.GameSettings.GetCharacter(CustomPlayerPrefs.GetString("SavedTournamentCharacter", string.Empty));
