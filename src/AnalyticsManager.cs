@@ -319,8 +319,8 @@ public class AnalyticsManager : Singleton<AnalyticsManager> {
     }
     #endregion
 
-    #region Rewards Rechieved
-    public void RewardsRecievedEvent(int count) {
+    #region Rewards Received
+    public void RewardsReceivedEvent(int count) {
     }
     #endregion
 }
