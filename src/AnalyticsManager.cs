@@ -254,10 +254,8 @@ public class AnalyticsManager : Singleton<AnalyticsManager> {
          // The first recorded screen has no earlier screen, so no duration is sent for it. Screens
          // entered at 10:00:00 and left at 10:00:12 give a duration of 12.0 seconds.
          if (current_screen != string.Empty) {
-             TimeSpan ts = DateTime.Now - change_time;
-             double duration = ts.TotalSeconds;
-             string screen = current_screen;
-             ScreenDurationEvent(screen, duration);
+             double duration = (DateTime.Now - change_time).TotalSeconds;
+             ScreenDurationEvent(current_screen, duration);
          }
          current_screen = to;
          change_time = DateTime.Now;

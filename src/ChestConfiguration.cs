@@ -76,8 +76,7 @@ public class ChestConfiguration
         var target = NextChestDateTime();
         var now = DateTime.Now;
 
-        var time = target - now;
-        return time;
+        return target - now;
     }
 
     public void ResetChest()
@@ -109,7 +108,7 @@ public class ChestConfiguration
 
     public void BoostChestKnock()
     {
-        CustomPlayerPrefs.SetInt(GetChestName("Lock"), CustomPlayerPrefs.GetInt(GetChestName("Lock")) - 1); ;
+        CustomPlayerPrefs.SetInt(GetChestName("Lock"), CustomPlayerPrefs.GetInt(GetChestName("Lock")) - 1);
     }
 
     public void BoostChestUnlock()

@@ -70,8 +70,7 @@ public class DailyConfiguration
         var target = NextPrizeDateTime();
         var now = DateTime.Now;
 
-        var time = target - now;
-        return time;
+        return target - now;
     }
 
     public bool DailyAvailable()

@@ -109,8 +109,7 @@ public class Deal
         }
 
         var dt = CustomPlayerPrefs.GetDateTime("current_deal_start", DateTime.MinValue).AddSeconds(Duration);
-        var ts = dt - DateTime.Now;
-        return ts;
+        return dt - DateTime.Now;
     }
 
     public void AddBattle()

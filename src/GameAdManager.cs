@@ -99,8 +99,7 @@ public class GameAdManager
     {
         bool isRewardedAdReady = Advertising.IsRewardedAdReady();
         bool isInterstitialAdReady = Advertising.IsInterstitialAdReady();
-        var result = isRewardedAdReady || isInterstitialAdReady;
-        return result;
+        return isRewardedAdReady || isInterstitialAdReady;
     }
 
     public static void ShowVideoForReward(System.Action<bool> callback, EasyMobile.AdLocation location, string screen = "", System.Action<bool> onCancelFailWindowCallback = null)

@@ -649,8 +649,7 @@ public class GameManager : Singleton<GameManager>
     [ContextMenu("Test Daily")]
     public GameObject ShowDailyPopup()
     {
-        GameObject chest_popup = ShowPopup("DailyPopupNew");
-        return chest_popup;
+        return ShowPopup("DailyPopupNew");
     }
 
     public static string OldCurrentScreen = "";
