@@ -15,7 +15,7 @@ namespace UnityEngine.SceneManagement
             World.LoadScene(sceneName);
         }
 
-        // At the start of the next frame; null for an unknown scene, as in Unity.
+        // At the end of the next frame; null for an unknown scene, as in Unity.
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {
             return World.LoadSceneAsync(sceneName);
