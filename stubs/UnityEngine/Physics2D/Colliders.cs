@@ -13,9 +13,8 @@ namespace UnityEngine
         // The outline in world space from the Transform's position and lossyScale; null for none.
         internal Shape2D WorldShape()
         {
-            Vector3 scale = transform.lossyScale;
-            Vector2 position = transform.position, s = new Vector2(scale.x, scale.y);
-            return WorldShape(position + Scaled(offset, s), s);
+            Vector2 position = transform.position, scale = transform.lossyScale;
+            return WorldShape(position + Scaled(offset, scale), scale);
         }
 
         internal virtual Shape2D WorldShape(Vector2 center, Vector2 scale)
