@@ -37,7 +37,7 @@ namespace UnityEngine.UI.Extensions
             _currentPage = StartingScreen;
         }
 
-        // Moves to that page (an index, as the callers pass it); a page that does not exist is ignored.
+        // Moves to the page at that index; a page that does not exist is ignored.
         public void ChangePage(int page)
         {
             if (page < 0 || page >= ChildObjects.Length)
