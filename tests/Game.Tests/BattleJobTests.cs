@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>
-/// The jobs that start or end in a battle, one each, ending on their result.
+/// What a player does that starts or ends in a battle, a test each, ending on its result.
 /// </summary>
 public class BattleJobTests : GameTest
 {

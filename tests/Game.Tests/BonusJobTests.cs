@@ -3,8 +3,7 @@ using EasyMobile;
 using Xunit;
 
 /// <summary>
-/// The bonus jobs of the main menu (daily prize, bonus chest, deals), one each, ending on their
-/// result.
+/// The main menu's bonuses (daily prize, bonus chest, deals), a test each, ending on its result.
 /// </summary>
 public class BonusJobTests : GameTest
 {

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The jobs a player starts from the main menu, one each, ending on their result.
+/// What a player starts from the main menu, a test each, ending on its result.
 /// </summary>
 public class MenuJobTests : GameTest
 {
