@@ -44,7 +44,7 @@ public class BoostChestPopup : MonoBehaviour
             GameAdManager.ShowVideoForReward((success) =>
             {
                 OpenResult(success);
-            }, AdLocation.ItemStore, "open chest skip time", (flag) =>
+            }, AdLocation.ItemStore, "open chest skip time", (force) =>
             {
                 // The popup may already be destroyed by OpenResult when the ad closes, so the
                 // stored reference is checked.

@@ -137,7 +137,7 @@ public class DailyPopupNew : MonoBehaviour
 		}
 		else
 		{
-			GameAdManager.ShowVideoForReward(AfterVideoOnNextDaily, EasyMobile.AdLocation.ItemStore, "daily skip day", flag =>
+			GameAdManager.ShowVideoForReward(AfterVideoOnNextDaily, EasyMobile.AdLocation.ItemStore, "daily skip day", force =>
 			{
 				if (Instance != null)
 				{
@@ -157,7 +157,7 @@ public class DailyPopupNew : MonoBehaviour
 		}
 		else
 		{
-			GameAdManager.ShowVideoForReward(Give2XGoldReward, EasyMobile.AdLocation.ItemStore, "2x claim daily", flag =>
+			GameAdManager.ShowVideoForReward(Give2XGoldReward, EasyMobile.AdLocation.ItemStore, "2x claim daily", force =>
 			{
 				if (Instance != null)
 				{
