@@ -39,7 +39,7 @@ public class AimController : MonoBehaviour {
 	float _tutorialAngle;
 
 	public float TutorialPower => _tutorialPower;
-	public float TutotialAngle => _tutorialAngle;
+	public float TutorialAngle => _tutorialAngle;
 
 	public Trajectory TutorialTrajectory;
 
@@ -367,7 +367,7 @@ public class AimController : MonoBehaviour {
 		if (BestShot == Vector3.zero) {
 			FindBestShotInit();
 		}
-		while (BestShot == Vector3.zero && TutotialAngle > 0) {
+		while (BestShot == Vector3.zero && TutorialAngle > 0) {
 			FindBestShot();
 		}
 

@@ -13,7 +13,7 @@ public class BattleJobTests : GameTest
     static void ThrowBestShot()
     {
         Do("wait 1");
-        float angle = Battle.AimController.TutotialAngle * Mathf.Deg2Rad;
+        float angle = Battle.AimController.TutorialAngle * Mathf.Deg2Rad;
         Do(string.Format(CultureInfo.InvariantCulture, "drag 1200 700 {0} {1}", 1200 - 528 * Mathf.Sin(angle), 700 - 528 * Mathf.Cos(angle)));
     }
 
