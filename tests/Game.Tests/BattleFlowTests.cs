@@ -7,7 +7,7 @@ using Xunit;
 /// <summary>
 /// What a player does that starts or ends in a battle, a test each, ending on its result.
 /// </summary>
-public class BattleJobTests : GameTest
+public class BattleFlowTests : GameTest
 {
     // The tutorial's best-shot helper followed: a full-power drag back along its angle.
     static void ThrowBestShot()

@@ -6,7 +6,7 @@ using Xunit;
 /// <summary>
 /// What a player starts from the main menu, a test each, ending on its result.
 /// </summary>
-public class MenuJobTests : GameTest
+public class MenuFlowTests : GameTest
 {
     [Fact]
     public void MainMenuOpensTheDucksModeAtFiveWins()

@@ -5,7 +5,7 @@ using Xunit;
 /// <summary>
 /// The main menu's bonuses (daily prize, bonus chest, deals), a test each, ending on its result.
 /// </summary>
-public class BonusJobTests : GameTest
+public class BonusFlowTests : GameTest
 {
     [Fact]
     public void TheDailyPrizeDoublesForAnAdAndTomorrowsComesForAnother()
